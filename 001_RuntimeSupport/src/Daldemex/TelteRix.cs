@@ -1,0 +1,556 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using System.Diagnostics;
+using System.Threading;
+
+namespace Daldemex
+{
+  /// <summary>
+  /// Event data for raw chunks and for complete text lines; Device is the TimyUsbDevice that raised
+  /// the event.
+  /// </summary>
+  public class DataReceivedEventArgs : EventArgs
+  {
+    string data;
+    public string Data
+    {
+      get { return data; }
+      set { data = value; }
+    }
+    TimyUsbDevice device;
+    public TimyUsbDevice Device
+    {
+      get { return device; }
+      set { device = value; }
+    }
+
+
+    public DataReceivedEventArgs()
+    {
+    }
+  }
+
+  /// <summary>
+  /// Sent for both attach and removal; Connected tells which, since the device object itself stays
+  /// the same.
+  /// </summary>
+  public class DeviceChangedEventArgs : EventArgs
+  {
+    bool connected;
+    public bool Connected
+    {
+      // Marshalled as a one-byte bool so the getter and setter signatures match what the C++/CLI
+      // side uses for bool.
+      [return: MarshalAs(UnmanagedType.U1)]
+      get { return connected; }
+      [param: MarshalAs(UnmanagedType.U1)]
+      set { connected = value; }
+    }
+    TimyUsbDevice device;
+    public TimyUsbDevice Device
+    {
+      get { return device; }
+      set { device = value; }
+    }
+
+
+    public DeviceChangedEventArgs()
+    {
+    }
+  }
+
+  /// <summary>
+  /// Heartbeat data; Time is passed on as the string the device sent, not parsed into a time value.
+  /// </summary>
+  public class HeartbeatReceivedEventArgs : EventArgs
+  {
+    private TimyUsbDevice device;
+    private string time;
+
+    public TimyUsbDevice Device
+    {
+      get { return device; }
+      set { device = value; }
+    }
+
+    public string Time
+    {
+      get { return time; }
+      set { time = value; }
+    }
+
+    public HeartbeatReceivedEventArgs() { }
+  }
+
+  public partial class TimyUsbDevice : IDisposable
+  {
+    /// <summary>
+    /// Native objects owned by this device; they are released through Close, which Dispose reaches
+    /// via DestroyResources.
+    /// </summary>
+    private unsafe CUsbIo* usbIo;
+    private unsafe _USB_DEVICE_DESCRIPTOR* deviceDescriptor;
+    private unsafe TimyUsbDeviceReader* reader;
+    private unsafe CUsbIoWriter* writer;
+    private Thread readThread;
+    private int deviceIndex;
+    private unsafe void* deviceList;
+    private unsafe _GUID* deviceGuid;
+    private string rawBuffer;
+
+    public int Id;
+    public object Tag;
+    
+    /// <summary>
+    /// Allocates and constructs the native writer in place, then binds it to pipe 1 of the device
+    /// at deviceIndex.
+    /// </summary>
+    private unsafe void StartWriting()
+    {
+      CUsbIoWriter* memory = (CUsbIoWriter*) NativeMethods.@new(136U);
+      CUsbIoWriter* newWriter;
+      bool constructed = false;
+      // The constructed flag frees the raw block only when the constructor throws; once
+      // construction has finished, the object owns the memory.
+      try
+      {
+        if (memory != null)
+        {
+          newWriter = NativeMethods.ConstructUsbIoWriter(memory);
+          constructed = true;
+        }
+        else
+        {
+          newWriter = null;
+          constructed = true;
+        }
+      }
+      finally
+      {
+        if (!constructed)
+          NativeMethods.delete((void*) memory);
+      }
+      this.writer = newWriter;
+      // A nonzero status from BindPipe means the bind failed. The writer field has already been
+      // assigned, so cleanup still reaches it.
+      if (NativeMethods.BindPipe((CUsbIoPipe*) newWriter, this.deviceIndex, 1, this.deviceList, this.deviceGuid, true) != 0U)
+        throw new Exception("writer->Bind() failed.");
+    }
+
+    private void OnRawReceived(string data)
+    {
+      DataReceivedEventArgs receivedEventArgs = new DataReceivedEventArgs();
+      receivedEventArgs.Data = data;
+      receivedEventArgs.Device = this;
+      // The delegate is copied first so that an unsubscribe on another thread between the null
+      // check and the call cannot cause a null call.
+      EventHandler<DataReceivedEventArgs> handler = this.RawReceived;
+      if (handler == null)
+        return;
+      handler((object) this, receivedEventArgs);
+    }
+
+    private void OnLineReceived(string data)
+    {
+      DataReceivedEventArgs receivedEventArgs = new DataReceivedEventArgs();
+      receivedEventArgs.Data = data;
+      receivedEventArgs.Device = this;
+      EventHandler<DataReceivedEventArgs> handler = this.LineReceived;
+      if (handler == null)
+        return;
+      handler((object) this, receivedEventArgs);
+    }
+
+    /// <summary>
+    /// Raised with this device as sender; TimyUsb depends on that to detach its handlers and drop
+    /// the device from its list.
+    /// </summary>
+    private void OnDeviceDisconnected()
+    {
+      DeviceChangedEventArgs changedEventArgs = new DeviceChangedEventArgs();
+      changedEventArgs.Connected = false;
+      changedEventArgs.Device = this;
+      EventHandler<DeviceChangedEventArgs> handler = this.DeviceDisconnected;
+      if (handler == null)
+        return;
+      handler((object) this, changedEventArgs);
+    }
+
+    private void DestroyResources()
+    {
+      this.Close();
+    }
+
+    #region Event Handler Support Members
+    
+    public event EventHandler<DataReceivedEventArgs> RawReceived;
+    protected void raise_RawReceived(object value0, DataReceivedEventArgs value1)
+    {
+      EventHandler<DataReceivedEventArgs> handler = RawReceived;
+      if ((handler != null))
+        handler(value0, value1);
+    }
+    public event EventHandler<DataReceivedEventArgs> LineReceived;
+    protected void raise_LineReceived(object value0, DataReceivedEventArgs value1)
+    {
+      EventHandler<DataReceivedEventArgs> handler = LineReceived;
+      if ((handler != null))
+        handler(value0, value1);
+    }
+    public event EventHandler<DeviceChangedEventArgs> DeviceDisconnected;
+    protected void raise_DeviceDisconnected(object value0, DeviceChangedEventArgs value1)
+    {
+      EventHandler<DeviceChangedEventArgs> handler = DeviceDisconnected;
+      if ((handler != null))
+        handler(value0, value1);
+    }
+    public event EventHandler<HeartbeatReceivedEventArgs> HeartbeatReceived;
+    protected void raise_HeartbeatReceived(object value0, HeartbeatReceivedEventArgs value1)
+    {
+      EventHandler<HeartbeatReceivedEventArgs> handler = HeartbeatReceived;
+      if ((handler != null))
+        handler(value0, value1);
+    }
+    #endregion
+
+    /// <summary>
+    /// Only managed disposal closes the device. No finalizer is shown, so native memory is released
+    /// only by an explicit Dispose.
+    /// </summary>
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+      if (disposing)
+      {
+        this.DestroyResources();
+      }
+    }
+
+    public void Dispose()
+    {
+      this.Dispose(true);
+      GC.SuppressFinalize(this);
+    }
+  }
+
+  public partial class TimyUsb : IDisposable
+  {
+    /// <summary>
+    /// Events raised on the read and PnP threads are marshalled through synchronizeInvoke when it
+    /// is set and InvokeRequired; otherwise they run on the raising thread.
+    /// </summary>
+    private unsafe CUsbIo* usbIo;
+    private unsafe void* deviceList;
+    private unsafe CPnPNotificator* pnpNotificator;
+    private unsafe PnPHandler* pnpHandler;
+    private Thread pnpThread;
+    private ISynchronizeInvoke synchronizeInvoke;
+    private List<TimyUsbDevice> connectedDevices;
+    private int attachedDevicesCount;
+    private int deviceSequentialId;
+
+    private unsafe void DestroyDeviceList()
+    {
+      void* ptr = this.deviceList;
+      if (ptr == null)
+        return;
+      NativeMethods.DestroyUsbDeviceList(ptr);
+      this.deviceList = null;
+    }
+
+    /// <summary>
+    /// Loops forever on the PnP thread. Each event is polled with a 100 ms timeout, so a pending
+    /// attach or detach waits at most about 200 ms.
+    /// </summary>
+    private unsafe void OnPnPThread()
+    {
+      void* attachedEvent = NativeMethods.GetAttachedEvent(this.pnpHandler);
+      void* detachedEvent = NativeMethods.GetDetachedEvent(this.pnpHandler);
+      while (true)
+      {
+        // A return of 0 from WaitForSingleObject is WAIT_OBJECT_0, meaning the event was
+        // signalled.
+        if (NativeMethods.WaitForSingleObject(attachedEvent, 100U) == 0U)
+        {
+          // The device list is refreshed before subscribers are notified, so the counts are
+          // already current when they handle the event.
+          this.QueryDevices();
+          this.OnPnPDeviceAttached();
+        }
+        if (NativeMethods.WaitForSingleObject(detachedEvent, 100U) == 0U)
+        {
+          this.QueryDevices();
+          this.OnPnPDeviceDetached();
+        }
+      }
+    }
+
+    private void OnPnPDeviceAttached()
+    {
+      // A null check on the field followed by a second read of it; a handler removed on another
+      // thread in between can leave a null delegate to invoke.
+      if (this.PnPDeviceAttached == null)
+        return;
+      if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
+        this.synchronizeInvoke.Invoke((Delegate) this.PnPDeviceAttached, new object[2]
+        {
+          (object) this,
+          (object) null
+        });
+      else
+        this.PnPDeviceAttached((object) this, (EventArgs) null);
+    }
+
+    private void OnPnPDeviceDetached()
+    {
+      if (this.PnPDeviceDetached == null)
+        return;
+      if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
+        this.synchronizeInvoke.Invoke((Delegate) this.PnPDeviceDetached, new object[2]
+        {
+          (object) this,
+          (object) null
+        });
+      else
+        this.PnPDeviceDetached((object) this, (EventArgs) null);
+    }
+
+    private void OnDeviceConnected(TimyUsbDevice timy)
+    {
+      DeviceChangedEventArgs changedEventArgs = new DeviceChangedEventArgs();
+      changedEventArgs.Connected = true;
+      changedEventArgs.Device = timy;
+      if (this.DeviceConnected == null)
+        return;
+      if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
+        this.synchronizeInvoke.Invoke((Delegate) this.DeviceConnected, new object[2]
+        {
+          (object) this,
+          (object) changedEventArgs
+        });
+      else
+        this.DeviceConnected((object) this, changedEventArgs);
+    }
+
+    /// <summary>
+    /// Detaches every handler subscribed for this device before removing it, so a disconnected
+    /// device can no longer raise events through TimyUsb.
+    /// </summary>
+    private void timy_DeviceDisconnected(object sender, DeviceChangedEventArgs e)
+    {
+      TimyUsbDevice device = (TimyUsbDevice)sender;
+      device.DeviceDisconnected -= new EventHandler<DeviceChangedEventArgs>(this.timy_DeviceDisconnected);
+      device.RawReceived -= new EventHandler<DataReceivedEventArgs>(this.timy_RawReceived);
+      device.LineReceived -= new EventHandler<DataReceivedEventArgs>(this.timy_LineReceived);
+      device.HeartbeatReceived -= new EventHandler<HeartbeatReceivedEventArgs>(this.timy_HeartbeatReceived);
+      // List<T> is not synchronized, and this runs on the device's thread while Send and
+      // GetConnectedDevices may run on another.
+      this.connectedDevices.Remove(device);
+      this.OnDeviceDisconnected(device);
+    }
+
+    private void OnDeviceDisconnected(TimyUsbDevice timy)
+    {
+      DeviceChangedEventArgs changedEventArgs = new DeviceChangedEventArgs();
+      changedEventArgs.Connected = false;
+      changedEventArgs.Device = timy;
+      if (this.DeviceDisconnected == null)
+        return;
+      if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
+        this.synchronizeInvoke.Invoke((Delegate) this.DeviceDisconnected, new object[2]
+        {
+          (object) this,
+          (object) changedEventArgs
+        });
+      else
+        this.DeviceDisconnected((object) this, changedEventArgs);
+    }
+
+    /// <summary>
+    /// Forwards device events with the args unchanged, so e.Device still identifies the source
+    /// while the sender becomes this TimyUsb.
+    /// </summary>
+    private void timy_RawReceived(object sender, DataReceivedEventArgs e)
+    {
+      this.OnRawReceived(e);
+    }
+
+    private void OnRawReceived(DataReceivedEventArgs e)
+    {
+      if (this.RawReceived == null)
+        return;
+      if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
+        this.synchronizeInvoke.Invoke((Delegate) this.RawReceived, new object[2]
+        {
+          (object) this,
+          (object) e
+        });
+      else
+        this.RawReceived((object) this, e);
+    }
+
+    private void timy_LineReceived(object sender, DataReceivedEventArgs e)
+    {
+      this.OnLineReceived(e);
+    }
+
+    private void OnLineReceived(DataReceivedEventArgs e)
+    {
+      if (this.LineReceived == null)
+        return;
+      if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
+        this.synchronizeInvoke.Invoke((Delegate) this.LineReceived, new object[2]
+        {
+          (object) this,
+          (object) e
+        });
+      else
+        this.LineReceived((object) this, e);
+    }
+
+    private void timy_HeartbeatReceived(object sender, HeartbeatReceivedEventArgs e)
+    {
+      this.OnHeartbeatReceived(e);
+    }
+
+    private void OnHeartbeatReceived(HeartbeatReceivedEventArgs e)
+    {
+      if (this.HeartbeatReceived == null)
+        return;
+      if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
+        this.synchronizeInvoke.Invoke((Delegate) this.HeartbeatReceived, new object[2]
+        {
+          (object) this,
+          (object) e
+        });
+      else
+        this.HeartbeatReceived((object) this, e);
+    }
+
+    /// <summary>
+    /// Sets the same starting state as the constructors; sequential ids start at 1.
+    /// </summary>
+    private void Initialize()
+    {
+      this.attachedDevicesCount = 0;
+      this.deviceSequentialId = 1;
+      this.connectedDevices = new List<TimyUsbDevice>();
+    }
+    
+    #region Event Handler Support Members
+    
+    public event EventHandler PnPDeviceAttached;
+    public event EventHandler PnPDeviceDetached;
+    public event EventHandler<DeviceChangedEventArgs> DeviceConnected;
+    public event EventHandler<DeviceChangedEventArgs> DeviceDisconnected;
+    public event EventHandler<DataReceivedEventArgs> RawReceived;
+    public event EventHandler<DataReceivedEventArgs> LineReceived;
+    public event EventHandler<HeartbeatReceivedEventArgs> HeartbeatReceived;
+    #endregion
+
+    public TimyUsb()
+    {
+      this.attachedDevicesCount = 0;
+      this.deviceSequentialId = 1;
+      this.connectedDevices = new List<TimyUsbDevice>();
+    }
+
+    public TimyUsb(ISynchronizeInvoke synchronizeInvoke)
+    {
+      this.synchronizeInvoke = synchronizeInvoke;
+      this.attachedDevicesCount = 0;
+      this.deviceSequentialId = 1;
+      this.connectedDevices = new List<TimyUsbDevice>();
+    }
+
+    public int AttachedDevicesCount
+    {
+      get
+      {
+        return this.attachedDevicesCount;
+      }
+    }
+
+    public int ConnectedDevicesCount
+    {
+      get
+      {
+        return this.connectedDevices.Count;
+      }
+    }
+
+    /// <summary>
+    /// Ensures every command ends with a carriage return; "RST" goes out as "RST\r" and "RST\r" is
+    /// left as it is. A null command throws before anything is sent.
+    /// </summary>
+    public void Send(string command)
+    {
+      if (!command.EndsWith("\r"))
+        command = command + "\r";
+      // Sends to every connected device in list order. A Remove on another thread during this loop
+      // makes the enumerator throw.
+      foreach (TimyUsbDevice device in this.connectedDevices)
+        device.Send(command);
+    }
+
+    /// <summary>
+    /// Returns a snapshot copy so that callers can iterate it while devices come and go.
+    /// </summary>
+    public List<TimyUsbDevice> GetConnectedDevices()
+    {
+      return new List<TimyUsbDevice>((IEnumerable<TimyUsbDevice>) this.connectedDevices);
+    }
+
+    /// <summary>
+    /// Calling Start again after a successful start returns at once because usbIo is already set.
+    /// </summary>
+    public unsafe void Start()
+    {
+      if (this.usbIo != null)
+        return;
+      // Construction follows the same pattern as StartWriting: the raw block is freed only if
+      // construction throws.
+      CUsbIo* memory = (CUsbIo*) NativeMethods.@new(68U);
+      CUsbIo* cUsbIoPtr;
+      bool constructed = false;
+      try
+      {
+        if (memory != null)
+        {
+          cUsbIoPtr = NativeMethods.ConstructUsbIo(memory);
+          constructed = true;
+        }
+        else
+        {
+          cUsbIoPtr = null;
+          constructed = true;
+        }
+      }
+      finally
+      {
+        if (!constructed)
+          NativeMethods.delete((void*) memory);
+      }
+      this.usbIo = cUsbIoPtr;
+      // PnP notification is set up before the first query, so devices attached during startup are
+      // not missed.
+      this.InitializePnPNotifications();
+      this.QueryDevices();
+    }
+
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+      if (disposing)
+      {
+        this.DestroyResources();
+      }
+    }
+
+    public void Dispose()
+    {
+      this.Dispose(true);
+      GC.SuppressFinalize(this);
+    }
+  }
+}

@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using log4net;
+
+using DraleLia.Clocks;
+
+namespace DraleLia.Korenix
+{
+    /// <summary>
+    /// Keeps TCP connections to the external timing clocks, pings them, and feeds received data to
+    /// per-clock parsers.
+    /// </summary>
+    public class KorenixReader
+    {
+        private string[] connections = new string[] { };
+        private List<KorenixClientInfo> clients = new List<KorenixClientInfo>();
+
+        private const int BufferSize = 32768;
+        private const string PingMessage = "ping";
+        public event EventHandler<ClockPassEventArgs> Pass;
+        public event EventHandler<ClockPassEventArgs> Shooting;
+
+        private volatile bool running;
+        public bool Running
+        {
+            get { return running; }
+            private set { running = value; }
+        }
+
+        private static readonly ILog logger = LogManager.GetLogger(typeof(KorenixReader));
+
+        public void Start() {
+            running = true;
+
+            char[] splitChar = new char[] { ';' };
+            // Hosts, ports and types are matched by index. Empty entries are removed, so each list
+            // must have the same number of entries in the same order.
+            string[] hosts = Settings.Default.ExternalClockHosts.Split(splitChar,StringSplitOptions.RemoveEmptyEntries) ?? new string[] { };
+            string[] ports = Settings.Default.ExternalClockPorts.Split(splitChar, StringSplitOptions.RemoveEmptyEntries) ?? new string[] { };
+            string[] types = Settings.Default.ExternalClockTypes.Split(splitChar, StringSplitOptions.RemoveEmptyEntries) ?? new string[]{};
+            List<string> list = new List<string>();
+            for (int i = 0; i < hosts.Length; i++)
+            {
+                if (!string.IsNullOrEmpty(hosts[i]) &&
+                    !string.IsNullOrEmpty(ports[i]) &&
+                    !string.IsNullOrEmpty(types[i]))
+                {
+                    list.Add(string.Format("{0}@{1}:{2}",types[i], hosts[i], ports[i]));
+                }
+            }
+
+            // The list is sorted so that the same settings in any order compare equal and do not
+            // cause a reconnect.
+            list.Sort();
+            // Connections are rebuilt only when the configured set changes; otherwise the existing
+            // clients are kept.
+            if (!connections.SequenceEqual(list))
+            {
+                connections = list.ToArray();
+                foreach (KorenixClientInfo clientInfo in clients.ToArray())
+                {
+                    try
+                    {
+                        clientInfo.Client.GetStream().Close();
+                        clientInfo.Client.Close();
+
+                        logger.InfoFormat("Closed connection to {0}:{1}", clientInfo.HostName, clientInfo.Port);
+                    }
+                    catch (Exception ex)
+                    {
+                        logger.ErrorFormat("Caught error closing connection {0}:{1}: {2}", clientInfo.HostName, clientInfo.Port, ex.Message);
+                    }
+
+                    clients.Remove(clientInfo);
+                }
+
+                for (int i = 0; i < hosts.Length; i++)
+                {
+                    // Connects for every configured host, including ones the check above left out
+                    // of the list.
+                    Connect(hosts[i], int.Parse(ports[i]), (ClockType)Enum.Parse(typeof(ClockType), types[i]));
+                }
+            }
+        }
+
+        public void Stop() {
+            running = false;
+
+            foreach (KorenixClientInfo client in clients)
+            {
+                if (client != null && client.Client != null)
+                {
+                    client.Client.Close();
+                }
+            }
+            clients.Clear();
+        }
+
+        private void Connect(string hostName, int port, ClockType clockType) {
+            KorenixClientInfo clientInfo = new KorenixClientInfo()
+            {
+                Buffer = new byte[BufferSize],
+                Client = new TcpClient(),
+                HostName = hostName,
+                Port = port,
+                Clock = clockType,
+                ClockInstance = ClockFactory.GetClock(clockType, true)
+            };
+
+            clientInfo.ClockInstance.Pass += clock_Pass;
+            clientInfo.ClockInstance.Shooting += ClockInstance_Shooting;
+
+            clients.Add(clientInfo);
+
+            logger.InfoFormat("Connecting to {0}@{1}:{2}...",clientInfo.Clock, clientInfo.HostName, clientInfo.Port);
+
+            // The connection is made asynchronously; success or failure is handled in
+            // ClientConnected.
+            clientInfo.Client.BeginConnect(hostName, port, ClientConnected, clientInfo);
+        }
+
+        private void ClockInstance_Shooting(object sender, ClockPassEventArgs e)
+        {
+            Shooting?.Invoke(sender, e);
+        }
+
+        private void ClientConnected(IAsyncResult result)
+        {
+            KorenixClientInfo clientInfo = (KorenixClientInfo)result.AsyncState;
+
+            try
+            {
+                // A failed connect throws here, which leads to the 5 second wait and a reconnect
+                // below.
+                clientInfo.Client.EndConnect(result);
+                if (!running)
+                {
+                    if (clientInfo.Client.Connected)
+                    {
+                        clientInfo.Client.Close();
+                    }
+                    return;
+                }
+                NetworkStream stream = clientInfo.Client.GetStream();
+                if (stream.CanRead)
+                {
+                    stream.BeginRead(clientInfo.Buffer, 0, BufferSize, ReadCallback, clientInfo);
+                }
+
+                var bytes = System.Text.Encoding.ASCII.GetBytes(PingMessage);
+                if (clientInfo.Clock == ClockType.Emit)
+                {
+                    string message = $"/QM\r\n";
+                    bytes = System.Text.Encoding.ASCII.GetBytes(message);
+                }
+                stream.BeginWrite(bytes, 0, bytes.Length, WriteCallback, clientInfo);
+
+                logger.InfoFormat("Connected to {0}@{1}:{2}", clientInfo.Clock, clientInfo.HostName, clientInfo.Port);
+            }
+            catch (Exception ex)
+            {
+                clients.Remove(clientInfo);
+                logger.InfoFormat("Disconnected from {0}@{1}:{2} (ClientConnected) - {3}", clientInfo.Clock, clientInfo.HostName, clientInfo.Port, ex.Message);
+                clientInfo.ClockInstance.Pass -= clock_Pass;
+                clientInfo.ClockInstance.Shooting -= ClockInstance_Shooting;
+
+                // Sleeps on the callback thread before retrying. A new client info is created, and
+                // this one has already been removed from the list.
+                Thread.Sleep(5000);
+                Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+            }
+        }
+
+        private void ReadCallback(IAsyncResult result){
+        
+            KorenixClientInfo clientInfo = (KorenixClientInfo)result.AsyncState;
+
+            try
+            {
+                NetworkStream stream = clientInfo.Client.GetStream();
+                int num = stream.EndRead(result);
+                string line = clientInfo.Message + System.Text.Encoding.UTF8.GetString(clientInfo.Buffer, 0, num);
+                // The parser returns the unparsed remainder, which is prefixed to the next chunk
+                // so that lines split across reads stay together.
+                clientInfo.Message = clientInfo.ClockInstance.ParseCommand(line);
+
+                if (!running)
+                {
+                    if (clientInfo.Client.Connected)
+                    {
+                        clientInfo.Client.Close();
+                    }
+                    return;
+                }
+                stream.BeginRead(clientInfo.Buffer, 0, BufferSize, ReadCallback, clientInfo);
+
+                // Data was read, so the read just started keeps the connection going. A zero-byte
+                // read means the peer closed, and the code falls through to reconnect.
+                if (num > 0)
+                {
+                    return;
+                }
+            }
+            catch (Exception ex)
+            {
+                logger.InfoFormat("Disconnected from {0}:{1} (ReadCallback) - {2}", clientInfo.HostName, clientInfo.Port, ex.Message);
+                clientInfo.ClockInstance.Pass -= clock_Pass;
+                clientInfo.ClockInstance.Shooting -= ClockInstance_Shooting;
+            }
+            Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+        
+        }
+
+        private void WriteCallback(IAsyncResult result){
+        
+            KorenixClientInfo clientInfo = (KorenixClientInfo)result.AsyncState;
+
+            try
+            {
+                NetworkStream stream = clientInfo.Client.GetStream();
+                stream.EndWrite(result);
+                var bytes = System.Text.Encoding.UTF8.GetBytes(PingMessage);
+                // A ping goes out every 10 seconds; the wait happens on the callback thread.
+                Thread.Sleep(10000);
+            
+                if (!running) {
+                    if (clientInfo.Client.Connected) {
+                        clientInfo.Client.Close();
+                    }
+                    return;
+                }
+            
+                stream.BeginWrite(bytes, 0, bytes.Length, WriteCallback, clientInfo);
+            }
+            catch (Exception ex)
+            {
+                logger.InfoFormat("Disconnected from {0}:{1} (WriteCallback) - {2}", clientInfo.HostName, clientInfo.Port, ex.Message);
+                clientInfo.ClockInstance.Pass -= clock_Pass;
+                clientInfo.ClockInstance.Shooting -= ClockInstance_Shooting;
+            }
+        }
+
+        private void clock_Pass(object sender, ClockPassEventArgs e) {
+            this.OnClockPass(e);
+        }
+
+        private void OnClockPass(ClockPassEventArgs args){
+            if (Pass != null) {
+                Pass.Invoke(this, args);
+            }
+        }
+
+        private ClockType ParseClockType(string clockType) {
+            if (string.IsNullOrEmpty(clockType)) {
+                return ClockType.Emit;
+            }
+            try {
+                return (ClockType)Enum.Parse(typeof(ClockType), clockType);
+            }
+            catch (Exception ex) {
+                logger.Error("Caught exception parsing ClockType.",ex);
+            }
+            return ClockType.Emit;
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Text;
+using System.Net.Sockets;
+using log4net;
+
+namespace DraleLia.Timesync
+{
+    public static class Hub
+    {
+        /// <summary>
+        /// Listener for local UDP messages on port 9876.
+        /// </summary>
+        public static Udp Minitrack;
+        public static void StartMinitrack() {
+            try
+            {
+                IPAddress ipAddress = null;
+                if(IPAddress.TryParse("127.0.0.1", out ipAddress))
+                {
+                    // The Udp constructor never returns because Start loops forever, so this call
+                    // blocks its caller and Minitrack is never assigned.
+                    Minitrack = new Udp(ipAddress, 9876);
+                }
+            }
+            catch(Exception ex)
+            {
+                log.Error(ex);
+            }
+        }
+
+        public static void Start() {
+          
+        }
+
+        public static void SendTimeOffset(DateTime deviceTime) {
+           
+            var recorderTime = DateTime.Now;
+            // Positive when the recorder clock is ahead of the device. For example, recorder
+            // 12:00:01.500 and device 12:00:00.000 give 1500.
+            var timeOffsetMs = (long) (recorderTime - deviceTime).TotalMilliseconds;
+
+            Program.TcpServer.Send(
+                $"TimeOffset|{timeOffsetMs}|{deviceTime}|{recorderTime}" + '\r' + '\n'
+            );
+        }
+
+        private static readonly ILog log = LogManager.GetLogger(typeof(Hub));
+    }
+
+    public class Udp
+    {
+        private readonly int port;
+        private readonly IPAddress ipAddress;
+        private UdpClient udpClient;
+        public Udp(IPAddress ipAddress, int port) {
+            this.port = port;
+            this.ipAddress = ipAddress;
+            Start();
+        }
+
+        internal void Start() {
+            var endpoint = new IPEndPoint(ipAddress, port);
+            try {
+                // Binds on every local interface at this port. The stored ipAddress is used only
+                // to seed the endpoint.
+                udpClient = new UdpClient(port, AddressFamily.InterNetwork);
+            }
+            catch(Exception ex) {
+                log.Error(ex);
+            }
+
+            // Receive blocks, so this loop takes over the calling thread indefinitely.
+            while (true) {
+                var data = udpClient.Receive(ref endpoint);
+                var message = Encoding.UTF8.GetString(data);
+
+                HandleMessage(message);
+            }
+        }
+
+        private void HandleMessage(string msg) {
+        }
+
+        private static readonly ILog log = LogManager.GetLogger(typeof(Hub));
+    }
+}
