@@ -248,13 +248,13 @@ namespace DraleLia
                             string prefix = string.Empty;
                             switch (timedEvent.Type)
                             {
-                                case EventType.Chip:
+                                case EventType.Gpio:
                                     prefix = "K";
                                     break;
-                                case EventType.In:
+                                case EventType.Immediate:
                                     prefix = "I";
                                     break;
-                                case EventType.Rf:
+                                case EventType.Active:
                                     prefix = "R";
                                     break;
                             }
@@ -398,7 +398,7 @@ namespace DraleLia
         /// </summary>
         private void miniTrackListener_OnTimedEventReceived(MiniTrackTimedEvent timedEvent)
         {
-            if (timedEvent.Type == EventType.Rf && ChronoTrackControllerRegistry.Instance.Initialized)
+            if (timedEvent.Type == EventType.Active && ChronoTrackControllerRegistry.Instance.Initialized)
             {
                 ChronoTrackController ctc;
                 if (ChronoTrackControllerRegistry.Instance.Controllers.TryGetValue(timedEvent.MacAddress, out ctc))

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using ExternalClockInterface;
 
 /// <summary>
 /// Orders ListViewItem rows by the text of one subitem column, compared case-insensitively. Both

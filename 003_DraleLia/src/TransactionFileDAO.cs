@@ -819,9 +819,9 @@ namespace DraleLia
                     // Get rows with no transfer or with the specific
                     // transfer state on maximum
                     rows = manualTable.AsEnumerable().Where(row =>
-                    row.Field<int>(column) == (int)SyncStatus.NotUploaded ||
-                    row.Field<int>(column) == (int)SyncStatus.TransferError ||
-                    (includePreviouslyFailed && row.Field<int>(column) == (int)SyncStatus.FailedPermanently));
+                    row.Field<int>(column) == (int)SyncStatus.ReadyForUpload ||
+                    row.Field<int>(column) == (int)SyncStatus.Retry ||
+                    (includePreviouslyFailed && row.Field<int>(column) == (int)SyncStatus.Failed));
                     // Take is applied before the EditFlag and TimeStopped filter. If the first
                     // maxCount candidates are still being edited or timed, fewer rows come back,
                     // or none at all.
@@ -840,7 +840,7 @@ namespace DraleLia
                     string columnKey = storageType == StorageType.PrimaryService ? "PrimaryTransferState" : "SecondaryTransferState";
                     // Rows marked FailedPermanently are never retried from the regular list.
                     // includePreviouslyFailed is honoured only for manual rows.
-                    rows = dataRows.Where(r => r.Field<int>(columnKey) == (int)SyncStatus.NotUploaded || r.Field<int>(columnKey) == (int)SyncStatus.TransferError);
+                    rows = dataRows.Where(r => r.Field<int>(columnKey) == (int)SyncStatus.ReadyForUpload || r.Field<int>(columnKey) == (int)SyncStatus.Retry);
                     rows = rows.Take(maxCount);
                 }
             }

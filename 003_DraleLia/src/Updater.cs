@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using log4net;
-using Quick.MiniTrack.Common;
 
 namespace DraleLia {
     /// <summary>
@@ -156,8 +155,13 @@ namespace DraleLia {
                     Thread.Sleep(10000);
                 }
 
-                // After the connect loop, client is null if the server was disabled before any
-                // connection was made.
+                // After the connect loop, client is null or unconnected when the server was
+                // disabled or running was cleared before a connection was made; the outer loop
+                // then ends instead of reading from it.
+                if (client == null || !client.Connected)
+                {
+                    break;
+                }
                 var reader = new StreamReader(client.GetStream());
                 var stream = client.GetStream();
                 // Reads that wait longer than 10 seconds throw, so a silent server ends the login
@@ -263,7 +267,7 @@ namespace DraleLia {
                         {
                             Stopwatch watch = new Stopwatch();
                             watch.Start();
-                            StorageType storage_type = primary ? StorageType.Primary : StorageType.Secondary;
+                            StorageType storage_type = primary ? StorageType.PrimaryService : StorageType.SecondaryService;
                             var transactions = transactionFileDao.GetNonTransferredTransactions(storage_type, true, false, 50).getTransactions();
                             int sent_transactions = 0;
                             foreach (Transaction transaction in transactions) {
@@ -346,7 +350,7 @@ namespace DraleLia {
                                             // The record is marked uploaded only after the write,
                                             // the local copy and any ack have all succeeded.
                                             ++sent_transactions;
-                                            transactionFileDao.SetSyncStatus(primary ? StorageType.Primary : StorageType.Secondary, 
+                                            transactionFileDao.SetSyncStatus(primary ? StorageType.PrimaryService : StorageType.SecondaryService, 
                                                                              transaction.UUID, SyncStatus.UploadedOk);
                                         }
                                         catch (Exception ex) {
@@ -363,7 +367,7 @@ namespace DraleLia {
                                         }
                                         // A failed record is marked for retry, then the exception
                                         // is rethrown, which drops the connection and reconnects.
-                                        transactionFileDao.SetSyncStatus(primary ? StorageType.Primary : StorageType.Secondary, 
+                                        transactionFileDao.SetSyncStatus(primary ? StorageType.PrimaryService : StorageType.SecondaryService, 
                                                                          transaction.UUID, SyncStatus.Retry);
                                         logger.Error("Sending of transaction to StreamManagerService failed.", ex);
                                         throw;
@@ -425,7 +429,7 @@ namespace DraleLia {
                                         }
                                         // Status changes here pass the extra true flag, matching
                                         // the second query.
-                                        transactionFileDao.SetSyncStatus(primary ? StorageType.Primary : StorageType.Secondary, 
+                                        transactionFileDao.SetSyncStatus(primary ? StorageType.PrimaryService : StorageType.SecondaryService, 
                                                                          transaction.UUID, SyncStatus.UploadedOk, true);
                                         logger.DebugFormat("Sendt {0}", send);
                                     }
@@ -441,7 +445,7 @@ namespace DraleLia {
                                     else {
                                         secondaryConnected = false;
                                     }                                    
-                                    transactionFileDao.SetSyncStatus(primary ? StorageType.Primary : StorageType.Secondary, 
+                                    transactionFileDao.SetSyncStatus(primary ? StorageType.PrimaryService : StorageType.SecondaryService, 
                                                                      transaction.UUID, SyncStatus.Retry, true);
                                     logger.Error("Sending of transaction to StreamManagerService failed.", ex);
                                     throw;

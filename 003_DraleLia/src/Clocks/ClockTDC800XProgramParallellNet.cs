@@ -84,7 +84,7 @@ namespace DraleLia.Clocks
                     var something = data.Substring(24, 2).Trim();
 
                     if (info == "C0M")
-                        info = "C1";
+                        info = "C0";
                     if (info == "C1M")
                         info = "C1";
                     if (info == "C2M")

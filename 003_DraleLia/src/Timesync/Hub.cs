@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Net.Sockets;
@@ -19,8 +20,8 @@ namespace DraleLia.Timesync
                 IPAddress ipAddress = null;
                 if(IPAddress.TryParse("127.0.0.1", out ipAddress))
                 {
-                    // The Udp constructor never returns because Start loops forever, so this call
-                    // blocks its caller and Minitrack is never assigned.
+                    // The Udp constructor never returns because Start loops forever, so Program
+                    // runs this on a background thread of its own and Minitrack is never assigned.
                     Minitrack = new Udp(ipAddress, 9876);
                 }
             }
@@ -80,7 +81,17 @@ namespace DraleLia.Timesync
             }
         }
 
+        /// <summary>
+        /// The message is a device time; what does not parse as one is logged and dropped.
+        /// </summary>
         private void HandleMessage(string msg) {
+            DateTime deviceTime;
+            if (DateTime.TryParse(msg.Trim(), CultureInfo.InvariantCulture, DateTimeStyles.None, out deviceTime)) {
+                Hub.SendTimeOffset(deviceTime);
+            }
+            else {
+                log.WarnFormat("Time sync message dropped, not a time: {0}", msg);
+            }
         }
 
         private static readonly ILog log = LogManager.GetLogger(typeof(Hub));
