@@ -3,8 +3,8 @@ using System.Configuration;
 namespace DraleLia
 {
     /// <summary>
-    /// User-scoped settings; Save keeps them in the user's user.config, and app.config holds the
-    /// same defaults.
+    /// The settings dialog's settings are user-scoped, kept by Save in the user's user.config; the
+    /// two without a field in the dialog are application-scoped, read from DraleLia.exe.config.
     /// </summary>
     public sealed class Settings : ApplicationSettingsBase
     {
@@ -164,20 +164,24 @@ namespace DraleLia
             set { this[nameof(TVEnabled)] = value; }
         }
 
-        [UserScopedSetting]
+        /// <summary>
+        /// The ChronoTrack controller-list web service; set in DraleLia.exe.config.
+        /// </summary>
+        [ApplicationScopedSetting]
         [DefaultSettingValue("http://ws2.timingservice.example:5050/GetChronoTrackControllers")]
         public string ControllerListUrl
         {
             get { return (string)this[nameof(ControllerListUrl)]; }
-            set { this[nameof(ControllerListUrl)] = value; }
         }
 
-        [UserScopedSetting]
+        /// <summary>
+        /// The port of the local TCP server; set in DraleLia.exe.config.
+        /// </summary>
+        [ApplicationScopedSetting]
         [DefaultSettingValue("10010")]
         public int TcpServerPort
         {
             get { return (int)this[nameof(TcpServerPort)]; }
-            set { this[nameof(TcpServerPort)] = value; }
         }
     }
 }

@@ -237,9 +237,10 @@ namespace DraleLia {
                                 stream.Write(set_ack_bytes, 0, set_ack_bytes.Length);
                                 
                                 try {
+                                    // A closed connection (null) ends the wait as well.
                                     do {
                                         line = reader.ReadLine();
-                                    } while (line != "ack~SET_STREAM_SETTING");
+                                    } while (line != null && line != "ack~SET_STREAM_SETTING");
                                 }
                                 catch (Exception ex) {
                                     if (primary) {
@@ -252,11 +253,15 @@ namespace DraleLia {
                                 }
                             }
                         }
-                        // A failed login clears both connected flags and ends this thread for
-                        // good; it is not retried.
+                        // A failed login clears this server's connected flag and ends this
+                        // thread for good; it is not retried.
                         if (!authorized) {
-                            primaryConnected = false;
-                            secondaryConnected = false;
+                            if (primary) {
+                                primaryConnected = false;
+                            }
+                            else {
+                                secondaryConnected = false;
+                            }
                             logger.Error("Authorization not accepted.");
                             return;
                         }

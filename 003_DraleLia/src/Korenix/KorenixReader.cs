@@ -184,8 +184,15 @@ namespace DraleLia.Korenix
                 int num = stream.EndRead(result);
                 string line = clientInfo.Message + System.Text.Encoding.UTF8.GetString(clientInfo.Buffer, 0, num);
                 // The parser returns the unparsed remainder, which is prefixed to the next chunk
-                // so that lines split across reads stay together.
-                clientInfo.Message = clientInfo.ClockInstance.ParseCommand(line);
+                // so that lines split across reads stay together. A parser that handles one
+                // record per call is fed its remainder until it takes no more.
+                string rest = clientInfo.ClockInstance.ParseCommand(line);
+                while (!string.IsNullOrEmpty(rest) && rest != line)
+                {
+                    line = rest;
+                    rest = clientInfo.ClockInstance.ParseCommand(line);
+                }
+                clientInfo.Message = rest;
 
                 if (!running)
                 {
