@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DraleLia.Clocks;
+using Xunit;
+
+namespace DraleLia.Tests
+{
+    public class NetworkClockTests
+    {
+        private readonly Controller controller = new Controller(Test.TempFolder());
+
+        public NetworkClockTests()
+        {
+            Test.DefaultSettings();
+            controller.TransactionFileDAO.Initialize();
+            controller.Init();
+        }
+
+        private List<DataRow> Rows()
+        {
+            lock (controller.TransactionFileDAO.SyncRoot)
+            {
+                return new List<DataRow>(controller.TransactionFileDAO.DataRows);
+            }
+        }
+
+        private static string Received(StandIn clock)
+        {
+            return string.Concat(clock.Lines.Select(line => Regex.Match(line, "sent b'(.*)'$").Groups[1].Value));
+        }
+
+        /// <summary>
+        /// A clock added to the Korenix list in the settings is connected once the settings are
+        /// saved, and its passes become rows of that station.
+        /// </summary>
+        [Fact]
+        public void SavedKorenixClockListIsConnectedAndItsPassesStored()
+        {
+            int port = Test.FreePort();
+            using (new StandIn("clock_server.py", $"--port {port} --file {Test.DataFile("0021 1  10:20:01.123", "0021 4  10:21:11.456")}"))
+            {
+                try
+                {
+                    Settings.Default.ExternalClockHosts = "127.0.0.1";
+                    Settings.Default.ExternalClockPorts = port.ToString();
+                    Settings.Default.ExternalClockTypes = "CometMemo";
+                    Settings.Default.Save();
+                    Assert.True(Test.WaitUntil(() => Rows().Count == 2));
+                    string device = DeviceIDHelper.Instance.GetDeviceId();
+                    Assert.Equal(new[] { $"{device}-C0 21", $"{device}-C1 21" }, Rows().Select(row => row.Field<string>("DeviceID") + " " + row.Field<int>("BibTag")));
+                }
+                finally
+                {
+                    Test.DefaultSettings();
+                    Settings.Default.Save();
+                    controller.Stop();
+                    controller.Updater.Stop();
+                    controller.TransactionFileDAO.Stop();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Clocks started by IP from the main window: Emit passes and shootings are stored, the
+        /// spool command reaches the Emit clock and a time set reaches the Sportel clock.
+        /// </summary>
+        [Fact]
+        public void ClocksByIpStoreEmitPassesAndTakeSpoolAndSportelTimeSet()
+        {
+            int emitPort = Test.FreePort(), sportelPort = Test.FreePort();
+            using (var emit = new StandIn("clock_server.py", $"--port {emitPort} --eol \\\\r\\\\n --file {Test.DataFile("\\x02\\tN123\\tC101\\tE19:15:28.52\\tY200114093633\\x03", "\\x02K5-1.2-19:15:30.10\\tY200114093633\\x03")}"))
+            using (var sportel = new StandIn("clock_server.py", $"--port {sportelPort} --file {Test.DataFile("\\x01?;0;0;9;47000;")}"))
+            {
+                try
+                {
+                    controller.StartExternalClockReader(new List<ClockSettings>(), new List<ClockSettingsTCP>
+                    {
+                        new ClockSettingsTCP { ClockType = "Emit", Ip = "127.0.0.1", Port = emitPort },
+                        new ClockSettingsTCP { ClockType = "Sportel", Ip = "127.0.0.1", Port = sportelPort }
+                    });
+                    Assert.True(Test.WaitUntil(() => Rows().Count == 2));
+                    Assert.Equal(new[] { "TIM 123", "SHO 1" }, Rows().Select(row => row.Field<string>("TransType") + " " + row.Field<int>("BibTag")));
+
+                    Assert.True(Test.WaitUntil(() => sportel.Lines.Count > 1 && controller.ExternalClocks.Count == 3));
+                    Assert.Equal("Spooling 1 devices", controller.SpoolEmitClocks());
+                    Assert.True(Test.WaitUntil(() => Received(emit).Contains("/QM")));
+                    Assert.Equal("time set in 1 devices", controller.SetSportelTime(DateTime.Today.AddHours(10)));
+                    Assert.True(sportel.Printed("?;0;0;9;36000;"));
+                }
+                finally
+                {
+                    controller.Stop();
+                    controller.Updater.Stop();
+                    controller.TransactionFileDAO.Stop();
+                }
+            }
+        }
+    }
+}
