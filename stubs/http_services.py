@@ -16,6 +16,8 @@ from urllib.parse import parse_qsl, urlsplit
 
 
 class Handler(BaseHTTPRequestHandler):
+    protocol_version = "HTTP/1.1"  # keeps connections open between requests, as a web server does
+
     def answer(self, status, body=b"", content_type="text/plain"):
         self.send_response(status)
         self.send_header("Content-Type", content_type)

@@ -28,6 +28,8 @@ def dataset(numbers):
 
 
 class Handler(BaseHTTPRequestHandler):
+    protocol_version = "HTTP/1.1"  # keeps connections open between requests, as a web server does
+
     def do_POST(self):
         body = self.rfile.read(int(self.headers.get("Content-Length", 0)))
         call = ET.fromstring(body).find(f"{{{SOAP}}}Body")[0]
