@@ -39,18 +39,22 @@ namespace DraleLia.Tests
         [Fact]
         public void SavedKorenixClockListIsConnectedAndItsPassesStored()
         {
-            int port = Test.FreePort();
-            using (new StandIn("clock_server.py", $"--port {port} --file {Test.DataFile("0021 1  10:20:01.123", "0021 4  10:21:11.456")}"))
+            int comet = Test.FreePort(), sportel = Test.FreePort(), timy = Test.FreePort();
+            // The Timy's two lines arrive in one read; its parser takes one line per call.
+            using (new StandIn("clock_server.py", $"--port {timy} --pause 0 --file {Test.DataFile(" 0012 C1  10:15:03.4567 00", " 0013 C0  10:15:04.1200 00")}"))
+            using (new StandIn("clock_server.py", $"--port {comet} --file {Test.DataFile("0021 1  10:20:01.123", "0021 4  10:21:11.456")}"))
+            using (new StandIn("clock_server.py", $"--port {sportel} --eol \\\\r\\\\n --file {Test.DataFile("\\x01?;31;2;1;47107.25;")}"))
             {
                 try
                 {
-                    Settings.Default.ExternalClockHosts = "127.0.0.1";
-                    Settings.Default.ExternalClockPorts = port.ToString();
-                    Settings.Default.ExternalClockTypes = "CometMemo";
+                    Settings.Default.ExternalClockHosts = "127.0.0.1;127.0.0.1;127.0.0.1";
+                    Settings.Default.ExternalClockPorts = $"{comet};{sportel};{timy}";
+                    Settings.Default.ExternalClockTypes = "CometMemo;Sportel;TimyStopWatch";
                     Settings.Default.Save();
-                    Assert.True(Test.WaitUntil(() => Rows().Count == 2));
+                    Assert.True(Test.WaitUntil(() => Rows().Count == 5), string.Join(",", Rows().Select(row => row.Field<string>("DeviceID") + " " + row.Field<int>("BibTag"))));
                     string device = DeviceIDHelper.Instance.GetDeviceId();
-                    Assert.Equal(new[] { $"{device}-C0 21", $"{device}-C1 21" }, Rows().Select(row => row.Field<string>("DeviceID") + " " + row.Field<int>("BibTag")));
+                    Assert.Equal(new[] { $"{device}-C0 13", $"{device}-C0 21", $"{device}-C1 12", $"{device}-C1 21", $"{device}-C2 31" },
+                        Rows().Select(row => row.Field<string>("DeviceID") + " " + row.Field<int>("BibTag")).OrderBy(text => text));
                 }
                 finally
                 {
