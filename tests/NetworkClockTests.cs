@@ -42,7 +42,7 @@ namespace DraleLia.Tests
             int comet = Test.FreePort(), sportel = Test.FreePort(), timy = Test.FreePort();
             // The Timy's two lines arrive in one read; its parser takes one line per call.
             using (new StandIn("clock_server.py", $"--port {timy} --pause 0 --file {Test.DataFile(" 0012 C1  10:15:03.4567 00", " 0013 C0  10:15:04.1200 00")}"))
-            using (new StandIn("clock_server.py", $"--port {comet} --file {Test.DataFile("0021 1  10:20:01.123", "0021 4  10:21:11.456")}"))
+            using (var cometClock = new StandIn("clock_server.py", $"--port {comet} --file {Test.DataFile("0021 1  10:20:01.123", "0021 4  10:21:11.456")}"))
             using (new StandIn("clock_server.py", $"--port {sportel} --eol \\\\r\\\\n --file {Test.DataFile("\\x01?;31;2;1;47107.25;")}"))
             {
                 try
@@ -55,6 +55,14 @@ namespace DraleLia.Tests
                     string device = DeviceIDHelper.Instance.GetDeviceId();
                     Assert.Equal(new[] { $"{device}-C0 13", $"{device}-C0 21", $"{device}-C1 12", $"{device}-C1 21", $"{device}-C2 31" },
                         Rows().Select(row => row.Field<string>("DeviceID") + " " + row.Field<int>("BibTag")).OrderBy(text => text));
+
+                    // A clock taken off the list is not connected to again.
+                    Func<int> connections = () => cometClock.Lines.Count(line => line.EndsWith(" connected"));
+                    int connected = connections();
+                    Settings.Default.ExternalClockHosts = Settings.Default.ExternalClockPorts = Settings.Default.ExternalClockTypes = "";
+                    Settings.Default.Save();
+                    System.Threading.Thread.Sleep(1500);
+                    Assert.Equal(connected, connections());
                 }
                 finally
                 {

@@ -62,6 +62,8 @@ namespace DraleLia.Korenix
                 connections = list.ToArray();
                 foreach (KorenixClientInfo clientInfo in clients.ToArray())
                 {
+                    // Taken off the list before it is closed, so its callbacks do not reconnect it.
+                    clients.Remove(clientInfo);
                     try
                     {
                         clientInfo.Client.GetStream().Close();
@@ -73,8 +75,6 @@ namespace DraleLia.Korenix
                     {
                         logger.ErrorFormat("Caught error closing connection {0}:{1}: {2}", clientInfo.HostName, clientInfo.Port, ex.Message);
                     }
-
-                    clients.Remove(clientInfo);
                 }
 
                 for (int i = 0; i < hosts.Length; i++)
@@ -162,13 +162,18 @@ namespace DraleLia.Korenix
             }
             catch (Exception ex)
             {
-                clients.Remove(clientInfo);
+                bool configured = clients.Remove(clientInfo);
                 logger.InfoFormat("Disconnected from {0}@{1}:{2} (ClientConnected) - {3}", clientInfo.Clock, clientInfo.HostName, clientInfo.Port, ex.Message);
                 clientInfo.ClockInstance.Pass -= clock_Pass;
                 clientInfo.ClockInstance.Shooting -= ClockInstance_Shooting;
 
                 // Sleeps on the callback thread before retrying. A new client info is created, and
-                // this one has already been removed from the list.
+                // this one has already been removed from the list. A connection that Start (a new
+                // clock list) or Stop had already dropped is not retried.
+                if (!configured)
+                {
+                    return;
+                }
                 Thread.Sleep(5000);
                 Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
             }
@@ -217,7 +222,11 @@ namespace DraleLia.Korenix
                 clientInfo.ClockInstance.Pass -= clock_Pass;
                 clientInfo.ClockInstance.Shooting -= ClockInstance_Shooting;
             }
-            Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+            // Only a connection still in the list is replaced; one that Start or Stop dropped ends.
+            if (clients.Remove(clientInfo))
+            {
+                Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+            }
         
         }
 
