@@ -3,43 +3,6 @@
 namespace RendaRel.SyriTraService {
     
     
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-    [global::System.ServiceModel.MessageContractAttribute(WrapperName="updateTimesWebResponse", WrapperNamespace="http://results.vendor.example:5050/SyriTraWeb/SYRITRA", IsWrapped=true)]
-    public partial class updateTimesWebResponse {
-        
-        /// <summary>
-        /// Order fixes the position of this element inside the wrapper. The result DataSet comes
-        /// first and sqlcode second, matching the service's reply. Reordering or renaming either
-        /// member, or changing the namespace, stops the reply from deserializing into these fields.
-        /// </summary>
-        [global::System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://results.vendor.example:5050/SyriTraWeb/SYRITRA", Order=0)]
-        public System.Data.DataSet updateTimesWebResult;
-        
-        /// <summary>
-        /// Status code returned next to the data set. Every response type in this file carries it
-        /// at Order=1, and every public client wrapper copies it to its out parameter.
-        /// </summary>
-        [global::System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://results.vendor.example:5050/SyriTraWeb/SYRITRA", Order=1)]
-        public int sqlcode;
-        
-        /// <summary>
-        /// The parameterless constructor is what the serializer uses when it builds the reply
-        /// object. Keep it even though client code never calls it.
-        /// </summary>
-        public updateTimesWebResponse() {
-        }
-        
-        /// <summary>
-        /// Convenience constructor that sets both body members. Deserialization does not go through
-        /// it.
-        /// </summary>
-        public updateTimesWebResponse(System.Data.DataSet updateTimesWebResult, int sqlcode) {
-            this.updateTimesWebResult = updateTimesWebResult;
-            this.sqlcode = sqlcode;
-        }
-    }
-
     /// <summary>
     /// Unlike the partial response types above, this one and the ones that follow are sealed to
     /// this file as non-partial classes. They still carry the same wrapper and namespace, so the

@@ -42,6 +42,35 @@ namespace RendaRel.SyriTraService {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerStepThroughAttribute()]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(WrapperName="updateTimesWebResponse", WrapperNamespace="http://results.example:5050/SyriTraWeb/SYRITRA", IsWrapped=true)]
+    public partial class updateTimesWebResponse {
+        
+        /// <summary>
+        /// Every response in this file pairs a DataSet result with sqlcode. Callers should check
+        /// sqlcode, since the DataSet alone does not show whether the call succeeded.
+        /// </summary>
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://results.example:5050/SyriTraWeb/SYRITRA", Order=0)]
+        public System.Data.DataSet updateTimesWebResult;
+        
+        /// <summary>
+        /// An int has no null, so an absent element deserializes as 0. 0 cannot be told apart from
+        /// an explicit 0 sent by the server.
+        /// </summary>
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://results.example:5050/SyriTraWeb/SYRITRA", Order=1)]
+        public int sqlcode;
+        
+        public updateTimesWebResponse() {
+        }
+        
+        public updateTimesWebResponse(System.Data.DataSet updateTimesWebResult, int sqlcode) {
+            this.updateTimesWebResult = updateTimesWebResult;
+            this.sqlcode = sqlcode;
+        }
+    }
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
     [global::System.ServiceModel.MessageContractAttribute(WrapperName="getDeltakerfromChipID", WrapperNamespace="http://results.example:5050/SyriTraWeb/SYRITRA", IsWrapped=true)]
     public partial class getDeltakerfromChipIDRequest {
         
