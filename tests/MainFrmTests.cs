@@ -53,6 +53,29 @@ namespace DraleLia.Tests
         }
 
         [Fact]
+        public void StartDeletesTheTransactionsAnEarlierRunLeftOnFileWhenTheOperatorSaysYes()
+        {
+            string folder = Test.TempFolder();
+            var first = new MainFrm();
+            first.askDeleteTransactions = () => throw new InvalidOperationException("asked with no transactions on file");
+            first.Initialize(folder);
+            var earlier = Test.Field<TransactionFileDAO>(first, "dao");
+            earlier.CreateTransaction(Guid.NewGuid().ToString(), "7", DateTime.Now, "", "C1");
+            first.SetTime(earlier.ManualTable.Rows[0].Field<string>("UUID"));
+            first.Shutdown();
+
+            var second = new MainFrm();
+            bool asked = false;
+            second.askDeleteTransactions = () => asked = true;
+            second.Initialize(folder);
+            var dao = Test.Field<TransactionFileDAO>(second, "dao");
+            Assert.True(asked);
+            Assert.Empty(dao.DataRows);
+            Assert.Equal((int)TimeStatus.Running, dao.ManualTable.AsEnumerable().Single().Field<int>("TimeStopped"));
+            second.Shutdown();
+        }
+
+        [Fact]
         public void TransactionListShowsTheNewestMaxGridRowsAndSortsByAClickedColumn()
         {
             var frm = new MainFrm();

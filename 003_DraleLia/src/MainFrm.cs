@@ -38,12 +38,17 @@ namespace DraleLia
         private volatile string controllerListStatus = "Controllers: loading";
         private int tick;
 
+        /// <summary>
+        /// Asked at start, before the files are read, when an earlier run left transactions on them.
+        /// </summary>
+        internal Func<bool> askDeleteTransactions = () => MessageBox.Show("Transactions from an earlier run are stored on file. Delete them?",
+            "Delete all transactions", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes;
+
         #region Display components
 
         private IContainer components;
         private MenuStrip menuStrip;
         private ToolStripMenuItem menuSettings;
-        private ToolStripMenuItem menuDeleteAll;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel labelPrimary;
         private ToolStripStatusLabel labelSecondary;
@@ -116,6 +121,10 @@ namespace DraleLia
             controller = new Controller(appDataDirectory);
             controller.DataReceived += (sender, e) => lastClockData = DateTime.Now;
             dao = controller.TransactionFileDAO;
+            if (dao.HasTransactionsOnFile() && askDeleteTransactions())
+            {
+                dao.DeleteTransactionFiles();
+            }
             dao.Initialize();
             controller.Init();
 
@@ -469,19 +478,6 @@ namespace DraleLia
             }
         }
 
-        private void menuDeleteAll_Click(object sender, EventArgs e)
-        {
-            if (!dao.HasTransactionsOnFile())
-            {
-                MessageBox.Show(this, "There are no transactions on file.", "Delete all transactions", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                return;
-            }
-            if (MessageBox.Show(this, "Delete all transactions stored on file?", "Delete all transactions", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
-            {
-                dao.DeleteTransactionFiles();
-            }
-        }
-
         #region Generated code
 
         protected override void Dispose(bool disposing)
@@ -503,7 +499,6 @@ namespace DraleLia
             this.components = new System.ComponentModel.Container();
             this.menuStrip = new System.Windows.Forms.MenuStrip();
             this.menuSettings = new System.Windows.Forms.ToolStripMenuItem();
-            this.menuDeleteAll = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.labelPrimary = new System.Windows.Forms.ToolStripStatusLabel();
             this.labelSecondary = new System.Windows.Forms.ToolStripStatusLabel();
@@ -552,13 +547,10 @@ namespace DraleLia
             // menuStrip
             // 
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.menuSettings,
-            this.menuDeleteAll});
+            this.menuSettings});
             this.menuStrip.Name = "menuStrip";
             this.menuSettings.Text = "Settings";
             this.menuSettings.Click += new System.EventHandler(this.menuSettings_Click);
-            this.menuDeleteAll.Text = "Delete all transactions";
-            this.menuDeleteAll.Click += new System.EventHandler(this.menuDeleteAll_Click);
             // 
             // statusStrip
             // 
