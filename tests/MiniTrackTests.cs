@@ -14,7 +14,8 @@ namespace DraleLia.Tests
         /// <summary>
         /// With the controller list from the web service, datagrams become rows with the
         /// controller's serial as station alias, the event prefix and the antenna; RF tags get the
-        /// controller's offset. Turning UDP off in the settings stops the listener.
+        /// controller's offset. Turning UDP off in the settings stops the listener, and turning it
+        /// on again listens anew: what came while it was off is not read.
         /// </summary>
         [Fact]
         public void DatagramsBecomeRowsWhileUdpIsEnabled()
@@ -61,6 +62,17 @@ namespace DraleLia.Tests
                 }
                 System.Threading.Thread.Sleep(1000);
                 Assert.Equal(4, rows().Count);
+
+                Settings.Default.UdpEnabled = true;
+                using (var udp = new UdpClient())
+                {
+                    byte[] datagram = Encoding.UTF8.GetBytes($"P,56,0,8,1A2B3C4D,0,{DateTimeOffset.UtcNow.ToUnixTimeSeconds()},0,0,0");
+                    udp.Send(datagram, datagram.Length, "127.0.0.1", udpPort);
+                }
+                Assert.True(Test.WaitUntil(() => rows().Count == 5));
+                System.Threading.Thread.Sleep(500);
+                Assert.Equal("1A2B3C4D 56 ANTENNAID:1#STATIONALIAS:10042#PREFIX:", rows().Last());
+                Assert.Equal(5, rows().Count);
             }
             finally
             {

@@ -40,6 +40,8 @@ namespace Quick.MiniTrack {
 		}
 
 		public void Start() {
+			// A listener that is already running keeps its one thread on the socket.
+			if (this.thread != null && this.thread.IsAlive) return;
 			this.running = true;
 			if (udpClient == null) {
 				this.udpClient = new UdpClient(port, AddressFamily.InterNetwork);
@@ -54,6 +56,11 @@ namespace Quick.MiniTrack {
 			lock(padlock) {
 				Monitor.Pulse(padlock);
 			}
+			// Closing the socket ends a waiting Receive, so the thread ends now and the port is
+			// free; the next Start opens a new socket.
+			if (this.udpClient != null) this.udpClient.Close();
+			if (this.thread != null) this.thread.Join();
+			this.udpClient = null;
 		}
 
 		private void Listen() {
@@ -70,6 +77,9 @@ namespace Quick.MiniTrack {
 						if (!running) break;
 					}
 					try {
+						// The old socket still holds the port, so it is closed before the port is
+						// bound again.
+						this.udpClient.Close();
 						this.udpClient = new UdpClient(port, AddressFamily.InterNetwork);
 						connectionLost = false;
 						OnConnectionStateChanged(!connectionLost);
@@ -81,8 +91,8 @@ namespace Quick.MiniTrack {
 
 				try {
 					var receivedMessage = this.udpClient.Receive(ref ipEndPoint);
-					// Receive blocks, so after Stop the thread ends only once one more datagram
-					// arrives, and that datagram is dropped.
+					// Stop closes the socket to end a waiting Receive; a datagram that arrives
+					// just as Stop is called is dropped.
 					if (!running) break;
 					// Only "\n" is removed, so a "\r" stays at the end of the last field.
 					var message = Encoding.UTF8.GetString(receivedMessage).Replace("\n", "");
@@ -93,6 +103,8 @@ namespace Quick.MiniTrack {
 				} catch (SocketException) {
 					connectionLost = true;
 					OnConnectionStateChanged(!connectionLost);
+				} catch (ObjectDisposedException) {
+					// Stop closed the socket; the loop ends as running is cleared.
 				}
 			}
 		}
