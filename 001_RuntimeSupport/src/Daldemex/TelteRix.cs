@@ -288,32 +288,34 @@ namespace Daldemex
 
     private void OnPnPDeviceAttached()
     {
-      // A null check on the field followed by a second read of it; a handler removed on another
-      // thread in between can leave a null delegate to invoke.
-      if (this.PnPDeviceAttached == null)
+      // The delegate is copied first, so a handler removed on another thread cannot leave a null
+      // delegate to invoke.
+      EventHandler handler = this.PnPDeviceAttached;
+      if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) this.PnPDeviceAttached, new object[2]
+        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
         {
           (object) this,
           (object) null
         });
       else
-        this.PnPDeviceAttached((object) this, (EventArgs) null);
+        handler((object) this, (EventArgs) null);
     }
 
     private void OnPnPDeviceDetached()
     {
-      if (this.PnPDeviceDetached == null)
+      EventHandler handler = this.PnPDeviceDetached;
+      if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) this.PnPDeviceDetached, new object[2]
+        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
         {
           (object) this,
           (object) null
         });
       else
-        this.PnPDeviceDetached((object) this, (EventArgs) null);
+        handler((object) this, (EventArgs) null);
     }
 
     private void OnDeviceConnected(TimyUsbDevice timy)
@@ -321,16 +323,17 @@ namespace Daldemex
       DeviceChangedEventArgs changedEventArgs = new DeviceChangedEventArgs();
       changedEventArgs.Connected = true;
       changedEventArgs.Device = timy;
-      if (this.DeviceConnected == null)
+      EventHandler<DeviceChangedEventArgs> handler = this.DeviceConnected;
+      if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) this.DeviceConnected, new object[2]
+        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
         {
           (object) this,
           (object) changedEventArgs
         });
       else
-        this.DeviceConnected((object) this, changedEventArgs);
+        handler((object) this, changedEventArgs);
     }
 
     /// <summary>
@@ -344,9 +347,10 @@ namespace Daldemex
       device.RawReceived -= new EventHandler<DataReceivedEventArgs>(this.timy_RawReceived);
       device.LineReceived -= new EventHandler<DataReceivedEventArgs>(this.timy_LineReceived);
       device.HeartbeatReceived -= new EventHandler<HeartbeatReceivedEventArgs>(this.timy_HeartbeatReceived);
-      // List<T> is not synchronized, and this runs on the device's thread while Send and
-      // GetConnectedDevices may run on another.
-      this.connectedDevices.Remove(device);
+      // This runs on the device's thread while Send and GetConnectedDevices may run on another,
+      // so the list is changed under its lock, as QueryDevices does.
+      lock (this.connectedDevices)
+        this.connectedDevices.Remove(device);
       this.OnDeviceDisconnected(device);
     }
 
@@ -355,16 +359,17 @@ namespace Daldemex
       DeviceChangedEventArgs changedEventArgs = new DeviceChangedEventArgs();
       changedEventArgs.Connected = false;
       changedEventArgs.Device = timy;
-      if (this.DeviceDisconnected == null)
+      EventHandler<DeviceChangedEventArgs> handler = this.DeviceDisconnected;
+      if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) this.DeviceDisconnected, new object[2]
+        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
         {
           (object) this,
           (object) changedEventArgs
         });
       else
-        this.DeviceDisconnected((object) this, changedEventArgs);
+        handler((object) this, changedEventArgs);
     }
 
     /// <summary>
@@ -378,16 +383,17 @@ namespace Daldemex
 
     private void OnRawReceived(DataReceivedEventArgs e)
     {
-      if (this.RawReceived == null)
+      EventHandler<DataReceivedEventArgs> handler = this.RawReceived;
+      if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) this.RawReceived, new object[2]
+        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
         {
           (object) this,
           (object) e
         });
       else
-        this.RawReceived((object) this, e);
+        handler((object) this, e);
     }
 
     private void timy_LineReceived(object sender, DataReceivedEventArgs e)
@@ -397,16 +403,17 @@ namespace Daldemex
 
     private void OnLineReceived(DataReceivedEventArgs e)
     {
-      if (this.LineReceived == null)
+      EventHandler<DataReceivedEventArgs> handler = this.LineReceived;
+      if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) this.LineReceived, new object[2]
+        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
         {
           (object) this,
           (object) e
         });
       else
-        this.LineReceived((object) this, e);
+        handler((object) this, e);
     }
 
     private void timy_HeartbeatReceived(object sender, HeartbeatReceivedEventArgs e)
@@ -416,16 +423,17 @@ namespace Daldemex
 
     private void OnHeartbeatReceived(HeartbeatReceivedEventArgs e)
     {
-      if (this.HeartbeatReceived == null)
+      EventHandler<HeartbeatReceivedEventArgs> handler = this.HeartbeatReceived;
+      if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) this.HeartbeatReceived, new object[2]
+        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
         {
           (object) this,
           (object) e
         });
       else
-        this.HeartbeatReceived((object) this, e);
+        handler((object) this, e);
     }
 
     /// <summary>
@@ -488,9 +496,9 @@ namespace Daldemex
     {
       if (!command.EndsWith("\r"))
         command = command + "\r";
-      // Sends to every connected device in list order. A Remove on another thread during this loop
-      // makes the enumerator throw.
-      foreach (TimyUsbDevice device in this.connectedDevices)
+      // Sends to every connected device in list order, from a snapshot, so a device that
+      // disconnects meanwhile does not break the loop.
+      foreach (TimyUsbDevice device in this.GetConnectedDevices())
         device.Send(command);
     }
 
@@ -499,7 +507,8 @@ namespace Daldemex
     /// </summary>
     public List<TimyUsbDevice> GetConnectedDevices()
     {
-      return new List<TimyUsbDevice>((IEnumerable<TimyUsbDevice>) this.connectedDevices);
+      lock (this.connectedDevices)
+        return new List<TimyUsbDevice>((IEnumerable<TimyUsbDevice>) this.connectedDevices);
     }
 
     /// <summary>

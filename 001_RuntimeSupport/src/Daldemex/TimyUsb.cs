@@ -169,7 +169,8 @@ namespace Daldemex
       }
       foreach (TimyUsbDevice device in this.GetConnectedDevices())
         device.Dispose();
-      this.connectedDevices.Clear();
+      lock (this.connectedDevices)
+        this.connectedDevices.Clear();
       if (this.pnpHandler != null)
         NativeMethods.DestroyPnPHandler(this.pnpHandler);
       NativeMethods.delete((void*) this.pnpHandler);
