@@ -65,8 +65,8 @@ namespace RendaRel
         private IntPtr DeviceHandle;
 
         /// <summary>
-        /// Read once when the instance is created. If the key is missing this is null, and the
-        /// constructor throws on GetValue.
+        /// Read once when the instance is created. If the key or its value is missing, the device
+        /// name is null and no device opens.
         /// </summary>
         Microsoft.Win32.RegistryKey key = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\services\\Delcom\\USBIODS\\Parameters\\");
         
@@ -106,7 +106,7 @@ namespace RendaRel
         /// </summary>
         public Knapp()
         {
-            DeviceName = key.GetValue("DeviceName").ToString();
+            DeviceName = key?.GetValue("DeviceName")?.ToString();
             DeviceHandle = DelcomOpenDevice(DeviceName, Mode);
 
             if (DeviceHandle.ToInt32() != 0)
@@ -140,7 +140,16 @@ namespace RendaRel
                     {
                         if(trykket != null)
                         {
-                            this.trykket(this, new EventArgs());
+                            // A handler that throws must not end the polling, so later presses
+                            // are still reported.
+                            try
+                            {
+                                this.trykket(this, new EventArgs());
+                            }
+                            catch (Exception ex)
+                            {
+                                System.Diagnostics.Trace.TraceError("trykket handler failed: {0}", ex);
+                            }
                         }
                     }
                     
@@ -185,8 +194,12 @@ namespace RendaRel
             up.MinorCmd = 0x00;
             up.Lenght = 0;
 
-            // The return code is ignored. On failure down stays all zeros and reads as "00000000".
-            DelcomSendPacket(DeviceHandle, ref up, ref down);
+            // On failure down stays all zeros, which is no reading: the previous poll's value is
+            // returned instead (the idle value before the first), so no false press fires.
+            if (DelcomSendPacket(DeviceHandle, ref up, ref down) != 0)
+            {
+                return lastRet ?? StdValue;
+            }
             String returnValue = down.B0.ToString() + down.B1.ToString() + down.B2.ToString() + down.B3.ToString()+down.B4.ToString()+down.B5.ToString()+down.B6.ToString()+down.B7.ToString();
 
             return returnValue;
