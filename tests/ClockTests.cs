@@ -22,9 +22,11 @@ namespace DraleLia.Tests
                 new[] { "10:15:03.4567|C1|0012|", "00:01:02.1230|C2|0014|" } };
             yield return new object[] { ClockType.S4Program3, "0012 K03 10:15:03.123\r12\r", new[] { "10:15:03.123|C3||" } };
             yield return new object[] { ClockType.S4Program0, "0012 K03 10:15:03.123\r12\r", new[] { "10:15:03.123|C0|0012|" } };
+            // A shooting record with a single dash in its first field takes its time from the T field.
             yield return new object[] { ClockType.Emit,
-                "\x02\tN123\tC101\tE19:15:28.52\tY200114093633\x03\r\n\x02K5-1.2-19:15:30.10\tY200114093633\x03\r\n\x02broken\r\n",
-                new[] { "19:15:28.52|C101||123", "shooting 19:15:30.10|||1" } };
+                "\x02\tN123\tC101\tE19:15:28.52\tY200114093633\x03\r\n\x02K5-1.2-19:15:30.10\tY200114093633\x03\r\n\x02broken\r\n" +
+                "\x02K7-2.1\tT19:15:31.20+01:00\tR10150\t\tC-1\tY200114093633\x03\r\n",
+                new[] { "19:15:28.52|C101||123", "shooting 19:15:30.10|||1", "shooting 19:15:31.20+01:00|||2" } };
             yield return new object[] { ClockType.OPTIc2, "1\t12:34.56\t0042\r\nx\r\n", new[] { "00:12:34.56|C1|0042|" } };
             // C0M is channel C0, as the other Timy-format clocks read it.
             yield return new object[] { ClockType.ClockTDC800XProgramParallellNet, " 0012 C0M 10:15:03.4567 00\r 0013 C1M 10:15:04.1200 00\r",

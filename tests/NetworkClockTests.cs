@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
 using DraleLia.Clocks;
+using DraleLia.Korenix;
 using Xunit;
 
 namespace DraleLia.Tests
@@ -108,6 +114,57 @@ namespace DraleLia.Tests
                     controller.Updater.Stop();
                     controller.TransactionFileDAO.Stop();
                 }
+            }
+        }
+    }
+
+    public class KorenixReaderTests
+    {
+        /// <summary>
+        /// A reader stopped while it waits to retry an unreachable clock stays stopped, connects
+        /// again when started with the same list, and connects anew, without a busy loop, to a
+        /// clock that closes its connection.
+        /// </summary>
+        [Fact]
+        public void StoppedReaderStaysStoppedAndAClosedClockIsConnectedAgain()
+        {
+            Test.DefaultSettings();
+            int port = Test.FreePort();
+            Settings.Default.ExternalClockHosts = "127.0.0.1";
+            Settings.Default.ExternalClockPorts = port.ToString();
+            Settings.Default.ExternalClockTypes = "TimyStopWatch";
+            var reader = new KorenixReader();
+            var clock = new TcpListener(IPAddress.Loopback, port);
+            Func<TcpClient> accept = () =>
+            {
+                Task<TcpClient> connection = clock.AcceptTcpClientAsync();
+                Assert.True(connection.Wait(10000), "the reader did not connect");
+                return connection.Result;
+            };
+            try
+            {
+                reader.Start();
+                Thread.Sleep(1000);
+                reader.Stop();
+                clock.Start();
+                Thread.Sleep(6000);
+                Assert.False(clock.Pending());
+
+                reader.Start();
+                accept().Close();
+                using (accept())
+                {
+                    TimeSpan cpu = Process.GetCurrentProcess().TotalProcessorTime;
+                    Thread.Sleep(2000);
+                    Assert.True(Process.GetCurrentProcess().TotalProcessorTime - cpu < TimeSpan.FromSeconds(1), "busy on the closed connection");
+                    Assert.False(clock.Pending());
+                }
+            }
+            finally
+            {
+                reader.Stop();
+                clock.Stop();
+                Test.DefaultSettings();
             }
         }
     }

@@ -1,8 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading.Tasks;
+using DraleLia.Timesync;
 using Xunit;
 
 namespace DraleLia.Tests
@@ -54,6 +57,12 @@ namespace DraleLia.Tests
         {
             string manual = Path.Combine(program.Home, ".config", "ValtaTo", "manual_transactions.txt");
             Assert.True(Test.WaitUntil(() => File.Exists(manual) && File.ReadAllText(manual).Contains(";TIM;"), 30000));
+        }
+
+        [Fact]
+        public void TimeSyncListenerReturnsToItsCaller()
+        {
+            Assert.True(Task.Run(() => new Udp(IPAddress.Loopback, Test.FreePort())).Wait(5000));
         }
 
         [Fact]

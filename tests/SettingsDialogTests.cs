@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -9,7 +10,7 @@ namespace DraleLia.Tests
     {
         /// <summary>
         /// The dialog shows the stored settings and Save keeps what was edited, so a reload (as at
-        /// the next start) reads it back.
+        /// the next start) reads it back, a clock added with no type among it.
         /// </summary>
         [Fact]
         public void DialogLoadsSettingsAndSaveKeepsTheEdits()
@@ -33,6 +34,9 @@ namespace DraleLia.Tests
                     Test.Field<NumericUpDown>(dialog, "numericUpDownMaxRows").Value = 25;
                     Test.Field<CheckBox>(dialog, "cbTVEnabled").Checked = true;
                     clocks.Items.RemoveAt(0);
+                    Test.Field<TextBox>(dialog, "textBoxKorenixHost").Text = "h3";
+                    Test.Field<NumericUpDown>(dialog, "numericPortNumberS1").Value = 3;
+                    typeof(SettingsDialog).GetMethod("buttonAdd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
                     typeof(SettingsDialog).GetMethod("buttonApply_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
                     Assert.Equal(DialogResult.OK, dialog.DialogResult);
                 }
@@ -41,7 +45,12 @@ namespace DraleLia.Tests
                 Assert.Equal("host-b", Settings.Default.PrimarySmsHostname);
                 Assert.Equal(25, Settings.Default.MaxGridRows);
                 Assert.True(Settings.Default.TVEnabled);
-                Assert.Equal("h2|2|Sportel", $"{Settings.Default.ExternalClockHosts}|{Settings.Default.ExternalClockPorts}|{Settings.Default.ExternalClockTypes}");
+                Assert.Equal("h2;h3|2;3|Sportel;", $"{Settings.Default.ExternalClockHosts}|{Settings.Default.ExternalClockPorts}|{Settings.Default.ExternalClockTypes}");
+                using (var dialog = new SettingsDialog())
+                {
+                    Assert.Equal(new[] { "h2 2 Sportel", "h3 3 " },
+                        Test.Field<ListView>(dialog, "listView1").Items.Cast<ListViewItem>().Select(item => $"{item.SubItems[0].Text} {item.SubItems[1].Text} {item.SubItems[2].Text}"));
+                }
             }
             finally
             {

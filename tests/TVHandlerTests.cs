@@ -10,10 +10,12 @@ namespace DraleLia.Tests
         [Fact]
         public void StatusIsPolledAndTransactionsArePostedOnce()
         {
-            // Outside xunit's synchronization context, as Updater's threads call it.
+            // Outside xunit's synchronization context, as Updater's threads call it, on a machine
+            // whose culture writes times with dots.
             Task.Run(() =>
             {
                 System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fi-FI");
                 PostTransaction();
             }).GetAwaiter().GetResult();
         }

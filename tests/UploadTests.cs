@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Xunit;
@@ -71,18 +72,53 @@ namespace DraleLia.Tests
             Program.TcpServer.Stop();
         }
 
+        /// <summary>
+        /// A wrong ack marks the record for retry, and the next try is on a new connection with a
+        /// new login.
+        /// </summary>
         [Fact]
         public void AnAckForAnotherRecordMarksTheRecordForRetry()
         {
-            using (new StandIn("stream_manager.py", $"--port {port} --user timer --password secret --wrong-ack"))
+            using (var server = new StandIn("stream_manager.py", $"--port {port} --user timer --password secret --wrong-ack"))
             {
                 string uuid = Guid.NewGuid().ToString();
                 dao.CreateTransaction(uuid, "12", DateTime.Now, "", "C1");
                 Settings.Default.PrimarySmsEnabled = true;
                 var updater = new Updater(Test.TempFolder(), dao);
                 Assert.True(Test.WaitUntil(() => PrimaryState(uuid) == (int)SyncStatus.Retry));
+                Assert.True(server.Printed("~CTP01", 2));
                 Settings.Default.PrimarySmsEnabled = false;
                 updater.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A server that does not answer the login in time is connected to again, with a new login.
+        /// </summary>
+        [Fact]
+        public void ALoginThatTimesOutIsTriedAgainOnANewConnection()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, port);
+            silent.Start();
+            Settings.Default.PrimarySmsEnabled = true;
+            var updater = new Updater(Test.TempFolder(), dao);
+            try
+            {
+                Assert.True(Test.WaitUntil(() => silent.Pending()));
+                using (TcpClient first = silent.AcceptTcpClient())
+                {
+                    Assert.True(Test.WaitUntil(() => silent.Pending(), 20000), "no new connection after the login timed out");
+                    using (TcpClient second = silent.AcceptTcpClient())
+                    {
+                        Assert.StartsWith("DraleLia~", new StreamReader(second.GetStream()).ReadLine());
+                    }
+                }
+            }
+            finally
+            {
+                Settings.Default.PrimarySmsEnabled = false;
+                updater.Stop();
+                silent.Stop();
             }
         }
 

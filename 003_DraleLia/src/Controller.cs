@@ -49,10 +49,12 @@ namespace DraleLia
 
         private string mostRecentTagId;
 
-        public Dictionary<object, IClock> ExternalClocks = new Dictionary<object, IClock>();
+        // The network reader tasks and the serial ports' events use these from their own threads
+        // while the window spools or sets time, so they are concurrent dictionaries.
+        public ConcurrentDictionary<object, IClock> ExternalClocks = new ConcurrentDictionary<object, IClock>();
         private Dictionary<object, SerialPort> serialPorts = new Dictionary<object, SerialPort>();
-        private Dictionary<object, string> message = new Dictionary<object, string>();
-        private Dictionary<object, List<byte>> rawMessage = new Dictionary<object, List<byte>>();
+        private ConcurrentDictionary<object, string> message = new ConcurrentDictionary<object, string>();
+        private ConcurrentDictionary<object, List<byte>> rawMessage = new ConcurrentDictionary<object, List<byte>>();
 
         private Dictionary<int, DateTime> antennaReadingStatus = new Dictionary<int, DateTime>();
 
@@ -202,7 +204,7 @@ namespace DraleLia
             clock.Shooting += this.newShooting;
             serialPort = new SerialPort();
             this.serialPorts.Add(clock, serialPort);
-            this.ExternalClocks.Add(serialPort, clock);
+            this.ExternalClocks.TryAdd(serialPort, clock);
 
             logger.Debug("Controller initialized...");
         }
@@ -530,9 +532,9 @@ namespace DraleLia
                     serialPort.Open();
                     serialPort.DtrEnable = true;
 
-                    // Add throws if this clock or port is already a key in either dictionary.
+                    // Add throws if this clock is already a key in serialPorts; the port is new.
                     this.serialPorts.Add(ec, serialPort);
-                    this.ExternalClocks.Add(serialPort, ec);
+                    this.ExternalClocks.TryAdd(serialPort, ec);
 
                     logger.Info("Starts reading from serial port...");
                 }
@@ -575,7 +577,7 @@ namespace DraleLia
                                 // is not added twice.
                                 if (tcpClient != null && this.ExternalClocks.ContainsKey(tcpClient))
                                 {
-                                    this.ExternalClocks.Remove(tcpClient);
+                                    this.ExternalClocks.TryRemove(tcpClient, out _);
                                     try
                                     {
                                         tcpClient.Close();
@@ -586,7 +588,7 @@ namespace DraleLia
                                     }
                                 }
                                 tcpClient = new TcpClient(cs.Ip, cs.Port);
-                                this.ExternalClocks.Add(tcpClient, ec);
+                                this.ExternalClocks.TryAdd(tcpClient, ec);
                                 networkStream = tcpClient.GetStream();
                                 // A read that stays silent for 70 seconds throws, which the catch
                                 // below turns into a reconnect.
@@ -614,7 +616,7 @@ namespace DraleLia
                                     byte[] buffer = new byte[1] { (byte)readByte };
                                     if (!rawMessage.ContainsKey(tcpClient))
                                     {
-                                        rawMessage.Add(tcpClient, new List<byte>());
+                                        rawMessage.TryAdd(tcpClient, new List<byte>());
                                     }
                                     rawMessage[tcpClient].AddRange(buffer);
 
@@ -625,7 +627,7 @@ namespace DraleLia
 
                                     if (!this.message.ContainsKey(tcpClient))
                                     {
-                                        this.message.Add(tcpClient, "");
+                                        this.message.TryAdd(tcpClient, "");
                                     }
                                     string endpoint = tcpClient.Client.RemoteEndPoint.ToString();
                                     // The text path is fed one ASCII character at a time and
@@ -689,7 +691,7 @@ namespace DraleLia
                 int readBytes = s.Read(buffer, 0, buffer.Length);
                 if (!rawMessage.ContainsKey(s))
                 {
-                    rawMessage.Add(s, new List<byte>());
+                    rawMessage.TryAdd(s, new List<byte>());
                 }
                 rawMessage[s].AddRange(buffer);
 
@@ -699,11 +701,16 @@ namespace DraleLia
 
                 if (!this.message.ContainsKey(s))
                 {
-                    this.message.Add(s, "");
+                    this.message.TryAdd(s, "");
                 }
                 this.message[s] = this.ExternalClocks[s].ParseCommand(this.message[s] + System.Text.Encoding.ASCII.GetString(buffer, 0, readBytes));
 
-                File.AppendAllText(Path.Combine(appDataDirectory, "ExternalClock.log"), Encoding.ASCII.GetString(buffer, 0, readBytes));
+                // Two serial clocks append to the same log, so they take turns as the network
+                // readers do.
+                lock (filelock)
+                {
+                    File.AppendAllText(Path.Combine(appDataDirectory, "ExternalClock.log"), Encoding.ASCII.GetString(buffer, 0, readBytes));
+                }
                 this.externalClockStatus = SerialPortStatus.OpenAndReceiving;
             }
             catch (Exception ex)
@@ -905,17 +912,18 @@ namespace DraleLia
                             if (((SerialPort)pair.Key).IsOpen)
                             {
                                 count++;
+                                int second = DateTime.Now.Second;
                                 while (true)
                                 {
                                     DateTime time = DateTime.Now;
                                     // Seconds since local midnight, truncated. Example:
                                     // 13:05:07.000 gives 13*3600 + 5*60 + 7 = 47107.
                                     int diffSeconds = (int)(time - DateTime.Today).TotalSeconds;
-                                    // Busy-waits in 1 ms steps until the PC clock reads an exact
-                                    // whole second, so the seconds-since-midnight sent matches the
-                                    // moment of sending. If no sample ever lands on millisecond 0
-                                    // this loop does not end.
-                                    if (time.Millisecond == 0)
+                                    // Busy-waits in 1 ms steps until the PC clock passes into the
+                                    // next whole second, so the seconds-since-midnight sent matches
+                                    // the moment of sending, also on a clock that ticks in coarse
+                                    // steps and never reads millisecond 0.
+                                    if (time.Second != second)
                                     {
                                         string message = "\x01?;0;0;9;" + diffSeconds.ToString() + ";\r\n";
                                         byte[] byteMessage = Encoding.ASCII.GetBytes(message);
@@ -931,11 +939,12 @@ namespace DraleLia
                         {
                             string endpoint = ((TcpClient)pair.Key).Client.RemoteEndPoint.ToString();
                             count++;
+                            int second = DateTime.Now.Second;
                             while (true)
                             {
                                 DateTime time = DateTime.Now;
                                 int diffSeconds = (int)(time - DateTime.Today).TotalSeconds;
-                                if (time.Millisecond == 0)
+                                if (time.Second != second)
                                 {
                                     string message = "\x01?;0;0;9;" + diffSeconds.ToString() + ";\r\n";
                                     byte[] byteMessage = Encoding.ASCII.GetBytes(message);

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using System.Windows.Forms;
 using DraleLia.Timesync;
 using log4net;
@@ -31,11 +30,7 @@ namespace DraleLia
                 logger.Error($"Local TCP server could not listen on port {Settings.Default.TcpServerPort}.", ex);
             }
 
-            // Hub.StartMinitrack never returns, so the time sync listener gets a thread of its own.
-            Thread timeSync = new Thread(Hub.StartMinitrack);
-            timeSync.IsBackground = true;
-            timeSync.Name = "TimeSync";
-            timeSync.Start();
+            Hub.StartMinitrack();
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

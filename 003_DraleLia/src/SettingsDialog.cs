@@ -91,9 +91,11 @@ namespace DraleLia
             // Allowed range is 0 to 100000. The label states that 0 means all rows are shown.
             numericUpDownMaxRows.Value = Settings.Default.MaxGridRows;
 
-            string[] hosts = Settings.Default.ExternalClockHosts.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries) ?? new string[0];
-            string[] ports = Settings.Default.ExternalClockPorts.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries) ?? new string[0];
-            string[] types = Settings.Default.ExternalClockTypes.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries) ?? new string[0];
+            // Empty fields are kept, so a clock saved with no type or host keeps its row; only an
+            // empty list gives no entries.
+            string[] hosts = Settings.Default.ExternalClockHosts == "" ? new string[0] : Settings.Default.ExternalClockHosts.Split(';');
+            string[] ports = Settings.Default.ExternalClockPorts == "" ? new string[0] : Settings.Default.ExternalClockPorts.Split(';');
+            string[] types = Settings.Default.ExternalClockTypes == "" ? new string[0] : Settings.Default.ExternalClockTypes.Split(';');
 
             // Make sure all three parameters have same number of items
             if (hosts.Length != ports.Length || hosts.Length != types.Length)
@@ -120,7 +122,7 @@ namespace DraleLia
             var enumValues = Enum.GetNames(typeof(Clocks.ClockType)).AsEnumerable().Select(element => element);
 
             // The empty first entry lets a clock be added with no type. It is saved as an empty
-            // field, which the empty-entry removal on load does not keep.
+            // field, which the load above keeps; the Korenix reader does not connect it.
             comboBoxKorenixClockType1.Items.Add(string.Empty);
             comboBoxKorenixClockType1.Items.AddRange(enumValues.ToArray());
         }
@@ -177,8 +179,8 @@ namespace DraleLia
             Settings.Default.SecondaryPassword = textBoxSecondaryPassword.Text;
 
             // The three lists are stored as parallel ';'-joined strings, matched by position. A
-            // host or type holding ';', or an empty host or type, splits into a different count on
-            // the next load. The count check above then drops every row.
+            // host or type holding ';' splits into a different count on the next load. The count
+            // check above then drops every row.
             Settings.Default.ExternalClockHosts = string.Join(";", ToEnumerable(listView1.Items).Select(item => item.SubItems[0].Text));
             Settings.Default.ExternalClockPorts = string.Join(";", ToEnumerable(listView1.Items).Select(item => item.SubItems[1].Text));
             Settings.Default.ExternalClockTypes = string.Join(";", ToEnumerable(listView1.Items).Select(item => item.SubItems[2].Text));

@@ -191,6 +191,9 @@ namespace DraleLia
                 applicationStop.WaitOne(Math.Max(waitMultiplier * 50, minimumFileWriteInterval));
                 if (dirty)
                 {
+                    // Cleared before the rows are copied, so a change made during the write sets
+                    // it again and is written on the next pass.
+                    dirty = false;
 
                     Stopwatch watch = new Stopwatch();
                     watch.Start();
@@ -295,9 +298,6 @@ namespace DraleLia
                     {
                         logger.Error("Could not write sequence number to file.", e);
                     }
-                    // Cleared only after all three writes have been attempted. A change that sets
-                    // dirty during the write is lost until the next change sets it again.
-                    dirty = false;
                     // The write duration in ms feeds the next wait calculation through the 50x
                     // multiplier.
                     waitMultiplier = (int)watch.ElapsedMilliseconds;
@@ -430,9 +430,9 @@ namespace DraleLia
             {
                 throw new FormatException("Wrong number of columns on the line.");
             }
-            // Parses with the current culture first and falls back to a general TryParse. Values
-            // written with the invariant format therefore still load on most machines.
-            if (!DateTime.TryParseExact(tmp[3], "dd.MM.yyyy HH:mm:ss.fff", CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime dt))
+            // Parses the invariant format the rows are written in, whatever the machine's culture,
+            // and falls back to a general TryParse in the current culture for other forms.
+            if (!DateTime.TryParseExact(tmp[3], "dd.MM.yyyy HH:mm:ss.fff", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dt))
             {
                 if (!DateTime.TryParse(tmp[3], out dt))
                 {
@@ -501,18 +501,20 @@ namespace DraleLia
 
         public void SendManualTransaction(string uuid)
         {
-            // Reads manualTable without taking syncRoot. First throws InvalidOperationException if
-            // the UUID is unknown.
-            var row = manualTable.AsEnumerable().Where(r => r.Field<string>("UUID") == uuid);
-            // A row whose bib is still 0 stays editable and is not marked for upload.
-            if (row.First().Field<int>("BibTag") == 0)
+            lock (syncRoot)
             {
-                return;
+                // First throws InvalidOperationException if the UUID is unknown.
+                var row = manualTable.AsEnumerable().Where(r => r.Field<string>("UUID") == uuid);
+                // A row whose bib is still 0 stays editable and is not marked for upload.
+                if (row.First().Field<int>("BibTag") == 0)
+                {
+                    return;
+                }
+                // Clearing EditFlag is one of the two conditions GetNonTransferredTransactions checks
+                // before handing a manual row out. The other is TimeStopped being Stopped.
+                row.First().SetField<bool>("EditFlag", false);
+                lastRow = row.First();
             }
-            // Clearing EditFlag is one of the two conditions GetNonTransferredTransactions checks
-            // before handing a manual row out. The other is TimeStopped being Stopped.
-            row.First().SetField<bool>("EditFlag", false);
-            lastRow = row.First();
             dirty = true;
         }
 
@@ -768,7 +770,7 @@ namespace DraleLia
                 row.Field<DateTime>("CrTime").Second == dt.Second &&
                 row.Field<DateTime>("CrTime").Millisecond == dt.Millisecond &&
                 row.Field<int>("BibTag") == int.Parse(startNumber) &&
-                row.Field<string>("DeviceID") == $"{deviceId}-{stationAlias}");
+                row.Field<string>("DeviceID") == (string.IsNullOrEmpty(stationAlias) ? deviceId : $"{deviceId}-{stationAlias}")).ToList();
             }
 
             // First throws InvalidOperationException if no row matched.
@@ -822,14 +824,13 @@ namespace DraleLia
                     row.Field<int>(column) == (int)SyncStatus.ReadyForUpload ||
                     row.Field<int>(column) == (int)SyncStatus.Retry ||
                     (includePreviouslyFailed && row.Field<int>(column) == (int)SyncStatus.Failed));
-                    // Take is applied before the EditFlag and TimeStopped filter. If the first
-                    // maxCount candidates are still being edited or timed, fewer rows come back,
-                    // or none at all.
+                    // Take is applied after the EditFlag and TimeStopped filter, so rows still being
+                    // edited or timed do not hold back finished rows behind them.
                     rows = rows.OrderBy(r => r.Field<int>("ID"));
-                    rows = rows.Take(maxCount);
                     rows = rows.Where(row =>
                     row.Field<bool>("EditFlag") == false &&
                     row.Field<int>("TimeStopped") == (int)TimeStatus.Stopped);
+                    rows = rows.Take(maxCount);
                 }
 
             }
@@ -910,11 +911,11 @@ namespace DraleLia
 
         public void SetManualField<T>(string uuid, string columnKey, T value)
         {
-            // The index is read before the lock is taken. A concurrent DeleteManualTransaction
-            // could reorder the rows between the read and the update.
-            int index = lookup[uuid];
             lock (syncRoot)
             {
+                // The index is read under the lock, so a concurrent DeleteManualTransaction cannot
+                // reorder the rows between the read and the update.
+                int index = lookup[uuid];
                 // Writes only on change, so the file writer is not woken by updates that set the
                 // same value again.
                 if (!(manualTable.Rows[index].Field<T>(columnKey)).Equals(value))
@@ -951,9 +952,9 @@ namespace DraleLia
         /// </summary>
         public void ToggleRunningTimeUpdate(string uuid)
         {
-            int index = lookup[uuid];
             lock (syncRoot)
             {
+                int index = lookup[uuid];
                 TimeStatus status = (TimeStatus)manualTable.Rows[index].Field<int>("TimeStopped");
                 if (status == TimeStatus.Running)
                 {
@@ -993,10 +994,10 @@ namespace DraleLia
 
             lock (syncRoot)
             {
-                overwritableRows = manualTable.AsEnumerable().Where(row => row.Field<int>("BibTag") == 0 && row.Field<string>("TransType") == "TIM");
-                stoppableRows = manualTable.AsEnumerable().Where(row => row.Field<int>("TimeStopped") == (int)TimeStatus.Running && row.Field<string>("TransType") == "TIM");
+                overwritableRows = manualTable.AsEnumerable().Where(row => row.Field<int>("BibTag") == 0 && row.Field<string>("TransType") == "TIM").ToList();
+                stoppableRows = manualTable.AsEnumerable().Where(row => row.Field<int>("TimeStopped") == (int)TimeStatus.Running && row.Field<string>("TransType") == "TIM").ToList();
             }
-            // The queries are lazy, so they are evaluated here, outside the lock.
+            // The rows were collected under the lock; only their counts are read here.
             if (overwritableRows.Count() == 0 || stoppableRows.Count() == 0)
             {
                 CreateManualTransaction(DateTime.Now);

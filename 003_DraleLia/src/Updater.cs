@@ -145,6 +145,9 @@ namespace DraleLia {
                     catch (Exception ex)
                     {
                         logger.Error($"Failed to connect to StreamManagerService on {hostname}:{port}.", ex);
+                        // A closed client throws on Connected, so it is dropped as well.
+                        client.Close();
+                        client = null;
                         if (primary) {
                             primaryConnected = false;
                         }
@@ -200,6 +203,7 @@ namespace DraleLia {
                                     secondaryConnected = false;
                                 }
                                 logger.Error("Recieve of authentication seed failed or timed out.", ex); ;
+                                throw;
                             }
                             
                             // authorize~<system username>~<Sha1(seed+password)>
@@ -227,6 +231,7 @@ namespace DraleLia {
                                     secondaryConnected = false;
                                 }
                                 logger.Error("StreamManagerService authorization timed out or failed.", ex);
+                                throw;
                             }
 
                             if (new_style_stream_file) {
@@ -253,8 +258,9 @@ namespace DraleLia {
                                 }
                             }
                         }
-                        // A failed login clears this server's connected flag and ends this
-                        // thread for good; it is not retried.
+                        // A login the server refuses clears this server's connected flag and ends
+                        // this thread for good; it is not retried. A seed or authorization read
+                        // that fails or times out is thrown to the catch below, which reconnects.
                         if (!authorized) {
                             if (primary) {
                                 primaryConnected = false;
@@ -263,6 +269,7 @@ namespace DraleLia {
                                 secondaryConnected = false;
                             }
                             logger.Error("Authorization not accepted.");
+                            client.Close();
                             return;
                         }
 
@@ -380,10 +387,8 @@ namespace DraleLia {
                                 }
                             }
                             if (sent_transactions > 0) {
-                                // The count logged is the number fetched, which can be larger than
-                                // the number actually sent.
                                 string info =
-                                    $"Sent {transactions.Count} transactions to {(primary ? "primary" : "secondary")} " +
+                                    $"Sent {sent_transactions} transactions to {(primary ? "primary" : "secondary")} " +
                                     $"StreamMangagerService in {watch.ElapsedMilliseconds} milliseconds.";
                                 logger.Info(info);
                             }
@@ -475,13 +480,17 @@ namespace DraleLia {
                             secondaryConnected = false;
                         }
                         logger.Error($"Error in communication with StreamManagerService on {hostname}:{port}", ex);
-                        // Pauses 2 seconds, then breaks to the outer loop, which reconnects
-                        // because the old client no longer reads as connected.
+                        // The client is closed, so after a 2 second pause the outer loop connects
+                        // and logs in again instead of reading stale lines on the old connection.
+                        client.Close();
+                        client = null;
                         Thread.Sleep(2000);
                         break;
                     }
                 }
             }
+            // The thread ends with its connection closed.
+            client?.Close();
         }
     }
 }

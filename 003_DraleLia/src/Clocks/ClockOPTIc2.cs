@@ -23,7 +23,7 @@ namespace DraleLia.Clocks
             {
                 string optic2command = command.Substring(0, command.IndexOf("\r\n"));
                 execute(optic2command);
-                return command.Substring(optic2command.Length + 1);
+                return command.Substring(optic2command.Length + 2);
             }
             return command;
         }
@@ -41,8 +41,13 @@ namespace DraleLia.Clocks
                     time = "00:" + time;
                 TriggerPass(time, "C1", startNumber);
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                logger.Error("Caught exception executing clock command.", e);
+            }
         }
+
+        private static readonly log4net.ILog logger = log4net.LogManager.GetLogger(typeof(ClockOPTIc2));
 
 
         private void TriggerPass(string Time, string StationAlias, string StartNumber)

@@ -36,11 +36,11 @@ namespace DraleLia.Korenix
             running = true;
 
             char[] splitChar = new char[] { ';' };
-            // Hosts, ports and types are matched by index. Empty entries are removed, so each list
-            // must have the same number of entries in the same order.
-            string[] hosts = Settings.Default.ExternalClockHosts.Split(splitChar,StringSplitOptions.RemoveEmptyEntries) ?? new string[] { };
-            string[] ports = Settings.Default.ExternalClockPorts.Split(splitChar, StringSplitOptions.RemoveEmptyEntries) ?? new string[] { };
-            string[] types = Settings.Default.ExternalClockTypes.Split(splitChar, StringSplitOptions.RemoveEmptyEntries) ?? new string[]{};
+            // Hosts, ports and types are matched by index. Empty entries are kept, so a clock saved
+            // without a host or type keeps its place and the lists stay the same length.
+            string[] hosts = Settings.Default.ExternalClockHosts.Split(splitChar, StringSplitOptions.None) ?? new string[] { };
+            string[] ports = Settings.Default.ExternalClockPorts.Split(splitChar, StringSplitOptions.None) ?? new string[] { };
+            string[] types = Settings.Default.ExternalClockTypes.Split(splitChar, StringSplitOptions.None) ?? new string[]{};
             List<string> list = new List<string>();
             for (int i = 0; i < hosts.Length; i++)
             {
@@ -57,31 +57,39 @@ namespace DraleLia.Korenix
             list.Sort();
             // Connections are rebuilt only when the configured set changes; otherwise the existing
             // clients are kept.
-            if (!connections.SequenceEqual(list))
+            // The client list is locked while it is rebuilt, so the callbacks on pool threads
+            // neither change it meanwhile nor reconnect a client this drops.
+            lock (clients)
             {
-                connections = list.ToArray();
-                foreach (KorenixClientInfo clientInfo in clients.ToArray())
+                if (!connections.SequenceEqual(list))
                 {
-                    // Taken off the list before it is closed, so its callbacks do not reconnect it.
-                    clients.Remove(clientInfo);
-                    try
+                    connections = list.ToArray();
+                    foreach (KorenixClientInfo clientInfo in clients.ToArray())
                     {
-                        clientInfo.Client.GetStream().Close();
-                        clientInfo.Client.Close();
+                        // Taken off the list before it is closed, so its callbacks do not reconnect it.
+                        clients.Remove(clientInfo);
+                        try
+                        {
+                            clientInfo.Client.GetStream().Close();
+                            clientInfo.Client.Close();
 
-                        logger.InfoFormat("Closed connection to {0}:{1}", clientInfo.HostName, clientInfo.Port);
+                            logger.InfoFormat("Closed connection to {0}:{1}", clientInfo.HostName, clientInfo.Port);
+                        }
+                        catch (Exception ex)
+                        {
+                            logger.ErrorFormat("Caught error closing connection {0}:{1}: {2}", clientInfo.HostName, clientInfo.Port, ex.Message);
+                        }
                     }
-                    catch (Exception ex)
+
+                    for (int i = 0; i < hosts.Length; i++)
                     {
-                        logger.ErrorFormat("Caught error closing connection {0}:{1}: {2}", clientInfo.HostName, clientInfo.Port, ex.Message);
+                        // Connects the clocks the check above put in the list: a clock saved with
+                        // no host or type is left out.
+                        if (!string.IsNullOrEmpty(hosts[i]) && !string.IsNullOrEmpty(types[i]))
+                        {
+                            Connect(hosts[i], int.Parse(ports[i]), (ClockType)Enum.Parse(typeof(ClockType), types[i]));
+                        }
                     }
-                }
-
-                for (int i = 0; i < hosts.Length; i++)
-                {
-                    // Connects for every configured host, including ones the check above left out
-                    // of the list.
-                    Connect(hosts[i], int.Parse(ports[i]), (ClockType)Enum.Parse(typeof(ClockType), types[i]));
                 }
             }
         }
@@ -89,14 +97,19 @@ namespace DraleLia.Korenix
         public void Stop() {
             running = false;
 
-            foreach (KorenixClientInfo client in clients)
+            lock (clients)
             {
-                if (client != null && client.Client != null)
+                foreach (KorenixClientInfo client in clients)
                 {
-                    client.Client.Close();
+                    if (client != null && client.Client != null)
+                    {
+                        client.Client.Close();
+                    }
                 }
+                clients.Clear();
+                // Forgotten with the clients, so a later Start connects again, even to the same list.
+                connections = new string[] { };
             }
-            clients.Clear();
         }
 
         private void Connect(string hostName, int port, ClockType clockType) {
@@ -113,7 +126,10 @@ namespace DraleLia.Korenix
             clientInfo.ClockInstance.Pass += clock_Pass;
             clientInfo.ClockInstance.Shooting += ClockInstance_Shooting;
 
-            clients.Add(clientInfo);
+            lock (clients)
+            {
+                clients.Add(clientInfo);
+            }
 
             logger.InfoFormat("Connecting to {0}@{1}:{2}...",clientInfo.Clock, clientInfo.HostName, clientInfo.Port);
 
@@ -162,20 +178,22 @@ namespace DraleLia.Korenix
             }
             catch (Exception ex)
             {
-                bool configured = clients.Remove(clientInfo);
                 logger.InfoFormat("Disconnected from {0}@{1}:{2} (ClientConnected) - {3}", clientInfo.Clock, clientInfo.HostName, clientInfo.Port, ex.Message);
                 clientInfo.ClockInstance.Pass -= clock_Pass;
                 clientInfo.ClockInstance.Shooting -= ClockInstance_Shooting;
+                clientInfo.Client.Close();
 
-                // Sleeps on the callback thread before retrying. A new client info is created, and
-                // this one has already been removed from the list. A connection that Start (a new
-                // clock list) or Stop had already dropped is not retried.
-                if (!configured)
-                {
-                    return;
-                }
+                // Sleeps on the callback thread before retrying with a new client info. A
+                // connection that Start (a new clock list) or Stop dropped, before or during the
+                // wait, is no longer in the list and is not retried.
                 Thread.Sleep(5000);
-                Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+                lock (clients)
+                {
+                    if (clients.Remove(clientInfo))
+                    {
+                        Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+                    }
+                }
             }
         }
 
@@ -207,12 +225,11 @@ namespace DraleLia.Korenix
                     }
                     return;
                 }
-                stream.BeginRead(clientInfo.Buffer, 0, BufferSize, ReadCallback, clientInfo);
-
-                // Data was read, so the read just started keeps the connection going. A zero-byte
-                // read means the peer closed, and the code falls through to reconnect.
+                // Data was read, so a new read keeps the connection going. A zero-byte read means
+                // the peer closed, and the code falls through to reconnect.
                 if (num > 0)
                 {
+                    stream.BeginRead(clientInfo.Buffer, 0, BufferSize, ReadCallback, clientInfo);
                     return;
                 }
             }
@@ -222,10 +239,15 @@ namespace DraleLia.Korenix
                 clientInfo.ClockInstance.Pass -= clock_Pass;
                 clientInfo.ClockInstance.Shooting -= ClockInstance_Shooting;
             }
-            // Only a connection still in the list is replaced; one that Start or Stop dropped ends.
-            if (clients.Remove(clientInfo))
+            // The old client is closed. Only a connection still in the list is replaced; one that
+            // Start or Stop dropped ends.
+            clientInfo.Client.Close();
+            lock (clients)
             {
-                Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+                if (clients.Remove(clientInfo))
+                {
+                    Connect(clientInfo.HostName, clientInfo.Port, clientInfo.Clock);
+                }
             }
         
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -90,7 +91,7 @@ namespace DraleLia.TV
         private void postTransaction(Transaction transaction)
         {
             string request = $"TimeRecorder/Transaction?DeviceId={transaction.DeviceID}&BibTag={transaction.BibTag}" +
-                             $"&Time={DateTime.ParseExact(transaction.CrTime, "dd.MM.yyyy HH:mm:ss.fff", null).ToString("yyyy-MM-dd HH:mm:ss.fff")}&TransType={transaction.TransType}" +
+                             $"&Time={DateTime.ParseExact(transaction.CrTime, "dd.MM.yyyy HH:mm:ss.fff", CultureInfo.InvariantCulture).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture)}&TransType={transaction.TransType}" +
                              $"&UUID={transaction.UUID}&TUID={transaction.TUID}&TransContent={Uri.EscapeDataString(transaction.TextContent)}&Version=TVHandler1.1";
             logger.InfoFormat("Sending {0} to {1}", request, client?.BaseAddress);
             send(request);
@@ -108,6 +109,7 @@ namespace DraleLia.TV
             // it.
             if (string.IsNullOrEmpty(address) || !Uri.TryCreate(address + "/", UriKind.Absolute, out url))
             {
+                client?.Dispose();
                 client = null;
                 baseUrl = "";
                 isInitialized = false;
@@ -124,7 +126,8 @@ namespace DraleLia.TV
                 {
                     baseUrl = address;
                     // Requests time out after 1 second, which keeps the blocking status poll and
-                    // posts short.
+                    // posts short. The client for the old address is disposed.
+                    client?.Dispose();
                     client = new HttpClient() { BaseAddress = url, Timeout = new TimeSpan(0,0,0,1) };
                 }
                 catch
@@ -142,12 +145,16 @@ namespace DraleLia.TV
             // Dedup key: creation time, bib/tag and device, so the same pass seen on both sender
             // threads is posted once.
             string key = transaction.CrTime + "-" + transaction.BibTag.ToString() + "-" + transaction.DeviceID;
-            if (client == null || transferred.Contains(key))
+            // Both sender threads call this, so the set is checked and filled under its lock.
+            lock (transferred)
             {
-                return;
-            }
+                if (client == null || transferred.Contains(key))
+                {
+                    return;
+                }
 
-            transferred.Add(key);
+                transferred.Add(key);
+            }
             timeQueue.Enqueue(transaction);
             startTimeQueue();
         }
@@ -235,15 +242,18 @@ namespace DraleLia.TV
 
         private async Task<Stream> doRequest(string path)
         {
-            var request = new HttpRequestMessage(HttpMethod.Get, $"{client.BaseAddress}{path}");
-            var response = await client.SendAsync(request).ConfigureAwait(false);
-
-            if (!response.IsSuccessStatusCode)
+            // The request and its response are disposed once answered; callers look only at whether
+            // the request succeeded, so the returned stream is closed with them.
+            using (var request = new HttpRequestMessage(HttpMethod.Get, $"{client.BaseAddress}{path}"))
+            using (var response = await client.SendAsync(request).ConfigureAwait(false))
             {
-                throw new Exception(response.StatusCode.ToString());
-            }
+                if (!response.IsSuccessStatusCode)
+                {
+                    throw new Exception(response.StatusCode.ToString());
+                }
 
-            return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
+                return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
+            }
         }
 
         private static readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

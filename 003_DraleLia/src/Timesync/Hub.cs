@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Net.Sockets;
+using System.Threading;
 using log4net;
 
 namespace DraleLia.Timesync
@@ -20,8 +21,8 @@ namespace DraleLia.Timesync
                 IPAddress ipAddress = null;
                 if(IPAddress.TryParse("127.0.0.1", out ipAddress))
                 {
-                    // The Udp constructor never returns because Start loops forever, so Program
-                    // runs this on a background thread of its own and Minitrack is never assigned.
+                    // The Udp constructor starts its receive loop on a thread of its own and
+                    // returns, so Minitrack is assigned and the caller goes on.
                     Minitrack = new Udp(ipAddress, 9876);
                 }
             }
@@ -58,21 +59,24 @@ namespace DraleLia.Timesync
         public Udp(IPAddress ipAddress, int port) {
             this.port = port;
             this.ipAddress = ipAddress;
-            Start();
+            // Start loops forever, so it runs on a background thread and the constructor returns.
+            new Thread(Start) { IsBackground = true, Name = "TimeSync" }.Start();
         }
 
         internal void Start() {
             var endpoint = new IPEndPoint(ipAddress, port);
             try {
-                // Binds on every local interface at this port. The stored ipAddress is used only
-                // to seed the endpoint.
-                udpClient = new UdpClient(port, AddressFamily.InterNetwork);
+                // Binds on the given address only, so a loopback listener takes no traffic from
+                // other machines.
+                udpClient = new UdpClient(endpoint);
             }
             catch(Exception ex) {
+                // With no socket there is nothing to receive on.
                 log.Error(ex);
+                return;
             }
 
-            // Receive blocks, so this loop takes over the calling thread indefinitely.
+            // Receive blocks, so this loop takes over its thread indefinitely.
             while (true) {
                 var data = udpClient.Receive(ref endpoint);
                 var message = Encoding.UTF8.GetString(data);
