@@ -49,8 +49,9 @@ namespace DraleLia
 
         private string mostRecentTagId;
 
-        // The network reader tasks and the serial ports' events use these from their own threads
-        // while the window spools or sets time, so they are concurrent dictionaries.
+        // ExternalClocks, message and rawMessage are used by the network reader tasks and the
+        // serial ports' events on their own threads while the window spools or sets time, so they
+        // are concurrent dictionaries.
         public ConcurrentDictionary<object, IClock> ExternalClocks = new ConcurrentDictionary<object, IClock>();
         private Dictionary<object, SerialPort> serialPorts = new Dictionary<object, SerialPort>();
         private ConcurrentDictionary<object, string> message = new ConcurrentDictionary<object, string>();

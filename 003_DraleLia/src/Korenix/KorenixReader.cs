@@ -55,12 +55,12 @@ namespace DraleLia.Korenix
             // The list is sorted so that the same settings in any order compare equal and do not
             // cause a reconnect.
             list.Sort();
-            // Connections are rebuilt only when the configured set changes; otherwise the existing
-            // clients are kept.
             // The client list is locked while it is rebuilt, so the callbacks on pool threads
             // neither change it meanwhile nor reconnect a client this drops.
             lock (clients)
             {
+                // Connections are rebuilt only when the configured set changes; otherwise the existing
+                // clients are kept.
                 if (!connections.SequenceEqual(list))
                 {
                     connections = list.ToArray();
