@@ -137,12 +137,12 @@ namespace Quick.MiniTrack {
 				trackingEvent.Tag = int.Parse(items[1]);
 				trackingEvent.GatorNumber = int.Parse(items[3]);
 				trackingEvent.MacAddress = items[4];
-				DateTime limit = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+				DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 				var seconds = double.Parse(items[6], CultureInfo.InvariantCulture);
 				// Field 6 is seconds since 1970-01-01 UTC and may have a fraction, so 1.5 gives
 				// 00:00:01.5. An out-of-range value throws an ArgumentException, which is reported
 				// as an error.
-				trackingEvent.Time = limit.AddSeconds(seconds);
+				trackingEvent.Time = epoch.AddSeconds(seconds);
 				return trackingEvent;
 			} catch (FormatException e) {
 				if (OnTimedEventFormatError != null) {
