@@ -94,15 +94,15 @@ namespace Daldemex
         thread.Join();
       if (this.reader != null)
         NativeMethods.UnbindPipe((CUsbIoPipe*) this.reader);
-      NativeMethods.delete((void*) this.reader);
+      NativeMethods.delete(this.reader);
       this.reader = null;
       if (this.writer != null)
         NativeMethods.UnbindPipe((CUsbIoPipe*) this.writer);
-      NativeMethods.delete((void*) this.writer);
+      NativeMethods.delete(this.writer);
       this.writer = null;
       if (this.usbIo != null)
         NativeMethods.CloseDevice(this.usbIo);
-      NativeMethods.delete((void*) this.usbIo);
+      NativeMethods.delete(this.usbIo);
       this.usbIo = null;
     }
   }
@@ -173,14 +173,14 @@ namespace Daldemex
         this.connectedDevices.Clear();
       if (this.pnpHandler != null)
         NativeMethods.DestroyPnPHandler(this.pnpHandler);
-      NativeMethods.delete((void*) this.pnpHandler);
+      NativeMethods.delete(this.pnpHandler);
       this.pnpHandler = null;
-      NativeMethods.delete((void*) this.pnpNotificator);
+      NativeMethods.delete(this.pnpNotificator);
       this.pnpNotificator = null;
       this.DestroyDeviceList();
-      NativeMethods.delete((void*) this.usbIo);
+      NativeMethods.delete(this.usbIo);
       this.usbIo = null;
-      NativeMethods.delete((void*) this.interfaceGuid);
+      NativeMethods.delete(this.interfaceGuid);
       this.interfaceGuid = null;
     }
   }

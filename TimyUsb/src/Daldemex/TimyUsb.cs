@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Threading;
 
@@ -41,11 +40,7 @@ namespace Daldemex
     bool connected;
     public bool Connected
     {
-      // Marshalled as a one-byte bool so the getter and setter signatures match what the C++/CLI
-      // side uses for bool.
-      [return: MarshalAs(UnmanagedType.U1)]
       get { return connected; }
-      [param: MarshalAs(UnmanagedType.U1)]
       set { connected = value; }
     }
     TimyUsbDevice device;
@@ -130,7 +125,7 @@ namespace Daldemex
       finally
       {
         if (!constructed)
-          NativeMethods.delete((void*) memory);
+          NativeMethods.delete(memory);
       }
       this.writer = newWriter;
       // A nonzero status from BindPipe means the bind failed. The writer field has already been
@@ -149,7 +144,7 @@ namespace Daldemex
       EventHandler<DataReceivedEventArgs> handler = this.RawReceived;
       if (handler == null)
         return;
-      handler((object) this, receivedEventArgs);
+      handler(this, receivedEventArgs);
     }
 
     private void OnLineReceived(string data)
@@ -160,7 +155,7 @@ namespace Daldemex
       EventHandler<DataReceivedEventArgs> handler = this.LineReceived;
       if (handler == null)
         return;
-      handler((object) this, receivedEventArgs);
+      handler(this, receivedEventArgs);
     }
 
     /// <summary>
@@ -175,7 +170,7 @@ namespace Daldemex
       EventHandler<DeviceChangedEventArgs> handler = this.DeviceDisconnected;
       if (handler == null)
         return;
-      handler((object) this, changedEventArgs);
+      handler(this, changedEventArgs);
     }
 
     private void DestroyResources()
@@ -186,32 +181,32 @@ namespace Daldemex
     #region Event Handler Support Members
     
     public event EventHandler<DataReceivedEventArgs> RawReceived;
-    protected void raise_RawReceived(object value0, DataReceivedEventArgs value1)
+    protected void raise_RawReceived(object sender, DataReceivedEventArgs e)
     {
       EventHandler<DataReceivedEventArgs> handler = RawReceived;
-      if ((handler != null))
-        handler(value0, value1);
+      if (handler != null)
+        handler(sender, e);
     }
     public event EventHandler<DataReceivedEventArgs> LineReceived;
-    protected void raise_LineReceived(object value0, DataReceivedEventArgs value1)
+    protected void raise_LineReceived(object sender, DataReceivedEventArgs e)
     {
       EventHandler<DataReceivedEventArgs> handler = LineReceived;
-      if ((handler != null))
-        handler(value0, value1);
+      if (handler != null)
+        handler(sender, e);
     }
     public event EventHandler<DeviceChangedEventArgs> DeviceDisconnected;
-    protected void raise_DeviceDisconnected(object value0, DeviceChangedEventArgs value1)
+    protected void raise_DeviceDisconnected(object sender, DeviceChangedEventArgs e)
     {
       EventHandler<DeviceChangedEventArgs> handler = DeviceDisconnected;
-      if ((handler != null))
-        handler(value0, value1);
+      if (handler != null)
+        handler(sender, e);
     }
     public event EventHandler<HeartbeatReceivedEventArgs> HeartbeatReceived;
-    protected void raise_HeartbeatReceived(object value0, HeartbeatReceivedEventArgs value1)
+    protected void raise_HeartbeatReceived(object sender, HeartbeatReceivedEventArgs e)
     {
       EventHandler<HeartbeatReceivedEventArgs> handler = HeartbeatReceived;
-      if ((handler != null))
-        handler(value0, value1);
+      if (handler != null)
+        handler(sender, e);
     }
     #endregion
 
@@ -219,7 +214,7 @@ namespace Daldemex
     /// Only managed disposal closes the device. No finalizer is shown, so native memory is released
     /// only by an explicit Dispose.
     /// </summary>
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
       if (disposing)
       {
@@ -252,10 +247,9 @@ namespace Daldemex
 
     private unsafe void DestroyDeviceList()
     {
-      void* ptr = this.deviceList;
-      if (ptr == null)
+      if (this.deviceList == null)
         return;
-      NativeMethods.DestroyUsbDeviceList(ptr);
+      NativeMethods.DestroyUsbDeviceList(this.deviceList);
       this.deviceList = null;
     }
 
@@ -269,16 +263,14 @@ namespace Daldemex
       void* detachedEvent = NativeMethods.GetDetachedEvent(this.pnpHandler);
       while (true)
       {
-        // A return of 0 from WaitForSingleObject is WAIT_OBJECT_0, meaning the event was
-        // signalled.
-        if (NativeMethods.WaitForSingleObject(attachedEvent, 100U) == 0U)
+        if (NativeMethods.WaitForSingleObject(attachedEvent, 100U) == NativeMethods.WAIT_OBJECT_0)
         {
           // The device list is refreshed before subscribers are notified, so the counts are
           // already current when they handle the event.
           this.QueryDevices();
           this.OnPnPDeviceAttached();
         }
-        if (NativeMethods.WaitForSingleObject(detachedEvent, 100U) == 0U)
+        if (NativeMethods.WaitForSingleObject(detachedEvent, 100U) == NativeMethods.WAIT_OBJECT_0)
         {
           this.QueryDevices();
           this.OnPnPDeviceDetached();
@@ -294,13 +286,13 @@ namespace Daldemex
       if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
+        this.synchronizeInvoke.Invoke(handler, new object[2]
         {
-          (object) this,
-          (object) null
+          this,
+          null
         });
       else
-        handler((object) this, (EventArgs) null);
+        handler(this, null);
     }
 
     private void OnPnPDeviceDetached()
@@ -309,13 +301,13 @@ namespace Daldemex
       if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
+        this.synchronizeInvoke.Invoke(handler, new object[2]
         {
-          (object) this,
-          (object) null
+          this,
+          null
         });
       else
-        handler((object) this, (EventArgs) null);
+        handler(this, null);
     }
 
     private void OnDeviceConnected(TimyUsbDevice timy)
@@ -327,13 +319,13 @@ namespace Daldemex
       if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
+        this.synchronizeInvoke.Invoke(handler, new object[2]
         {
-          (object) this,
-          (object) changedEventArgs
+          this,
+          changedEventArgs
         });
       else
-        handler((object) this, changedEventArgs);
+        handler(this, changedEventArgs);
     }
 
     /// <summary>
@@ -363,13 +355,13 @@ namespace Daldemex
       if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
+        this.synchronizeInvoke.Invoke(handler, new object[2]
         {
-          (object) this,
-          (object) changedEventArgs
+          this,
+          changedEventArgs
         });
       else
-        handler((object) this, changedEventArgs);
+        handler(this, changedEventArgs);
     }
 
     /// <summary>
@@ -387,13 +379,13 @@ namespace Daldemex
       if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
+        this.synchronizeInvoke.Invoke(handler, new object[2]
         {
-          (object) this,
-          (object) e
+          this,
+          e
         });
       else
-        handler((object) this, e);
+        handler(this, e);
     }
 
     private void timy_LineReceived(object sender, DataReceivedEventArgs e)
@@ -407,13 +399,13 @@ namespace Daldemex
       if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
+        this.synchronizeInvoke.Invoke(handler, new object[2]
         {
-          (object) this,
-          (object) e
+          this,
+          e
         });
       else
-        handler((object) this, e);
+        handler(this, e);
     }
 
     private void timy_HeartbeatReceived(object sender, HeartbeatReceivedEventArgs e)
@@ -427,13 +419,13 @@ namespace Daldemex
       if (handler == null)
         return;
       if (this.synchronizeInvoke != null && this.synchronizeInvoke.InvokeRequired)
-        this.synchronizeInvoke.Invoke((Delegate) handler, new object[2]
+        this.synchronizeInvoke.Invoke(handler, new object[2]
         {
-          (object) this,
-          (object) e
+          this,
+          e
         });
       else
-        handler((object) this, e);
+        handler(this, e);
     }
 
     /// <summary>
@@ -508,7 +500,7 @@ namespace Daldemex
     public List<TimyUsbDevice> GetConnectedDevices()
     {
       lock (this.connectedDevices)
-        return new List<TimyUsbDevice>((IEnumerable<TimyUsbDevice>) this.connectedDevices);
+        return new List<TimyUsbDevice>(this.connectedDevices);
     }
 
     /// <summary>
@@ -539,7 +531,7 @@ namespace Daldemex
       finally
       {
         if (!constructed)
-          NativeMethods.delete((void*) memory);
+          NativeMethods.delete(memory);
       }
       this.usbIo = cUsbIoPtr;
       // PnP notification is set up before the first query, so devices attached during startup are
@@ -548,7 +540,7 @@ namespace Daldemex
       this.QueryDevices();
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
       if (disposing)
       {

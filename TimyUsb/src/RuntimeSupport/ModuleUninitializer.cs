@@ -52,11 +52,11 @@ namespace RuntimeSupport
         [SecuritySafeCritical]
         private ModuleUninitializer()
         {
-            EventHandler t = new EventHandler(SingletonDomainUnload);
+            EventHandler handler = new EventHandler(SingletonDomainUnload);
             // Hooking both events means cleanup runs whether the domain unloads or the whole
             // process exits.
-            AppDomain.CurrentDomain.DomainUnload += t;
-            AppDomain.CurrentDomain.ProcessExit += t;
+            AppDomain.CurrentDomain.DomainUnload += handler;
+            AppDomain.CurrentDomain.ProcessExit += handler;
         }
 
         // Performs all uninitialization tasks.
