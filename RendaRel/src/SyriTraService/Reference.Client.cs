@@ -4,9 +4,9 @@ namespace RendaRel.SyriTraService {
     
     
     /// <summary>
-    /// Unlike the partial response types above, this one and the ones that follow are sealed to
-    /// this file as non-partial classes. They still carry the same wrapper and namespace, so the
-    /// wire format is identical.
+    /// Unlike the partial message types in Reference.cs and Reference.Lists.cs, this one and the
+    /// ones that follow are non-partial classes. They still carry the same wrapper and namespace,
+    /// so the wire format is identical.
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
