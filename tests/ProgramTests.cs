@@ -21,7 +21,7 @@ namespace DraleLia.Tests
 
         public StartedProgram()
         {
-            string build = Path.Combine(Test.Root, "003_DraleLia", Path.GetDirectoryName(typeof(Test).Assembly.Location).Substring(Path.Combine(Test.Root, "tests").Length + 1));
+            string build = Path.Combine(Test.Root, "DraleLia", Path.GetDirectoryName(typeof(Test).Assembly.Location).Substring(Path.Combine(Test.Root, "tests").Length + 1));
             string folder = Test.TempFolder();
             foreach (string file in Directory.GetFiles(build))
             {
