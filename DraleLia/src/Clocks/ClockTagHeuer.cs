@@ -37,7 +37,7 @@ namespace DraleLia.Clocks
                 if (data.StartsWith("T"))
                 {
                     string startnumber = data.Substring(8, 3).Trim().TrimStart('0');
-                    string pasttid = "";
+                    string stationAlias = "";
                     string tid = data.Substring(15, 14).Trim();
                     string microseconds = "";
                     if (tid.Length > 12)
@@ -47,7 +47,7 @@ namespace DraleLia.Clocks
 
 
 
-                    TriggerPass(tid, pasttid, startnumber, null, DateTime.Now, false, microseconds);
+                    TriggerPass(tid, stationAlias, startnumber, null, DateTime.Now, false, microseconds);
 
                 }
 

@@ -81,7 +81,6 @@ namespace DraleLia.Clocks
                         microseconds = (Int32.Parse(tid.Substring(tid.Length - 1)) * 100).ToString();
                     }
 
-                    var something = data.Substring(24, 2).Trim();
                     if (info.StartsWith("C"))
                     {
 
