@@ -323,9 +323,8 @@ namespace DraleLia
                 string serialNumber = ChronoTrackControllerRegistry.Instance.Controllers.ContainsKey(deviceId) ? ChronoTrackControllerRegistry.Instance.Controllers[deviceId].Serial : string.Empty;
                 var deviceRows = rows.Where(row => row.Field<string>("DeviceID") == deviceId);
                 int uniqueBibCount = deviceRows.Select(row => row.Field<int>("BibTag")).Distinct().Count();
-                // Transfer state 3 is the value counted as synced, for both primary and secondary.
-                var deviceSyncPrimaryRows = deviceRows.Where(row => row.Field<int>("PrimaryTransferState") == 3);
-                var deviceSyncSecondaryRows = deviceRows.Where(row => row.Field<int>("SecondaryTransferState") == 3);
+                var deviceSyncPrimaryRows = deviceRows.Where(row => row.Field<int>("PrimaryTransferState") == (int)SyncStatus.UploadedOk);
+                var deviceSyncSecondaryRows = deviceRows.Where(row => row.Field<int>("SecondaryTransferState") == (int)SyncStatus.UploadedOk);
                 totalSyncPrimary += deviceSyncPrimaryRows.Count();
                 totalSyncSecondary += deviceSyncSecondaryRows.Count();
 
@@ -420,8 +419,7 @@ namespace DraleLia
 
         private void miniTrackListener_OnTimedEventFormatError(string message)
         {
-            string errorStr = "MiniTrack timed event format error: " + message;
-            logger.Error(errorStr);
+            logger.Error("MiniTrack timed event format error: " + message);
         }
 
         /// <summary>
@@ -430,15 +428,15 @@ namespace DraleLia
         /// </summary>
         private void StopSerialPortReader()
         {
-            foreach (IClock exter in ExternalClocks.Values)
+            foreach (IClock clock in ExternalClocks.Values)
             {
-                if (exter != null)
+                if (clock != null)
                 {
-                    exter.Pass -= this.ExternalClock_Pass;
-                    exter.Shooting -= this.newShooting;
+                    clock.Pass -= this.ExternalClock_Pass;
+                    clock.Shooting -= this.newShooting;
                 }
 
-                SerialPort serialPort = serialPorts[exter];
+                SerialPort serialPort = serialPorts[clock];
                 if (serialPort != null)
                 {
                     serialPort.DataReceived -= this.serialPort_DataReceived;
@@ -927,7 +925,6 @@ namespace DraleLia
                                     if (time.Second != second)
                                     {
                                         string message = "\x01?;0;0;9;" + diffSeconds.ToString() + ";\r\n";
-                                        byte[] byteMessage = Encoding.ASCII.GetBytes(message);
                                         ((SerialPort)pair.Key).Write(message);
                                         break;
                                     }
@@ -993,7 +990,6 @@ namespace DraleLia
                                 // gives a value outside 0..86399 (negative for earlier days).
                                 int diffSeconds = (int)(dt - DateTime.Today).TotalSeconds;
                                 string message = "\x01?;0;0;9;" + diffSeconds.ToString() + ";\r\n";
-                                byte[] byteMessage = Encoding.ASCII.GetBytes(message);
                                 ((SerialPort)pair.Key).Write(message);
                             }
 

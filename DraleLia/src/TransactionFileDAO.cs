@@ -423,43 +423,43 @@ namespace DraleLia
 
         private DataRow StringToRow(string line, bool manual = false)
         {
-            string[] tmp = line.Split(Delimiter);
+            string[] fields = line.Split(Delimiter);
             // Manual lines must have exactly 11 fields and regular lines exactly 9. Any other
             // count throws, and the reader discards the line.
-            if ((manual && tmp.Length != 11) || (!manual && tmp.Length != 9))
+            if ((manual && fields.Length != 11) || (!manual && fields.Length != 9))
             {
                 throw new FormatException("Wrong number of columns on the line.");
             }
             // Parses the invariant format the rows are written in, whatever the machine's culture,
             // and falls back to a general TryParse in the current culture for other forms.
-            if (!DateTime.TryParseExact(tmp[3], "dd.MM.yyyy HH:mm:ss.fff", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dt))
+            if (!DateTime.TryParseExact(fields[3], "dd.MM.yyyy HH:mm:ss.fff", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dt))
             {
-                if (!DateTime.TryParse(tmp[3], out dt))
+                if (!DateTime.TryParse(fields[3], out dt))
                 {
-                    throw new ArgumentException($"Could not parse datetime {tmp[3]}");
+                    throw new ArgumentException($"Could not parse datetime {fields[3]}");
                 }
             }
             // Only a new, detached row is created here. The caller decides whether and where to
             // add it, and keeps lookup in step.
             DataRow row = manual ? manualTable.NewRow() : dataTable.NewRow();
-            row["DeviceID"] = tmp[0];
-            row["UUID"] = tmp[1];
-            row["TUID"] = ulong.Parse(tmp[2]);
+            row["DeviceID"] = fields[0];
+            row["UUID"] = fields[1];
+            row["TUID"] = ulong.Parse(fields[2]);
             row["CrTime"] = dt;
             // The string is converted to the int column type on assignment, so a non-numeric value
             // throws here.
-            row["BibTag"] = tmp[4];
-            row["TransType"] = tmp[5];
-            row["TextContent"] = tmp[6];
-            row["PrimaryTransferState"] = Int32.Parse(tmp[7]);
-            row["SecondaryTransferState"] = Int32.Parse(tmp[8]);
+            row["BibTag"] = fields[4];
+            row["TransType"] = fields[5];
+            row["TextContent"] = fields[6];
+            row["PrimaryTransferState"] = Int32.Parse(fields[7]);
+            row["SecondaryTransferState"] = Int32.Parse(fields[8]);
 
             if (manual)
             {
                 // EditFlag is stored as the text "True" or "False", as written by bool.ToString,
                 // and DataColumn converts it back to bool.
-                row["EditFlag"] = tmp[9];
-                row["TimeStopped"] = tmp[10];
+                row["EditFlag"] = fields[9];
+                row["TimeStopped"] = fields[10];
             }
 
 
@@ -479,14 +479,14 @@ namespace DraleLia
             // Add a manual time transaction
             int primaryTransferState = 0;
             int secondaryTransferState = 0;
-            bool editField = true;
+            bool editFlag = true;
 
             // This builds the same 11-field line format used on disk, then parses it through
             // StringToRow, so new rows and reloaded rows are typed the same way.
             string newTrans = $"{newTransaction.TransactionString};" +
                 $"{primaryTransferState};" +
                 $"{secondaryTransferState};" +
-                $"{editField};" +
+                $"{editFlag};" +
                 $"{0}";
             lock (syncRoot)
             {
@@ -715,7 +715,7 @@ namespace DraleLia
             {
                 int primaryTransferState = 0;
                 int secondaryTransferState = 0;
-                bool editField = false;
+                bool editFlag = false;
                 // Manual DISABLE rows are created already stopped and not editable, so they
                 // qualify for upload immediately.
                 int timeStatus = (int)TimeStatus.Stopped;
@@ -723,7 +723,7 @@ namespace DraleLia
                 string newTrans = $"{newTransaction.TransactionString};" +
                     $"{primaryTransferState};" +
                     $"{secondaryTransferState};" +
-                    $"{editField};" +
+                    $"{editFlag};" +
                     $"{timeStatus}";
                 lock (syncRoot)
                 {
@@ -839,7 +839,7 @@ namespace DraleLia
                 lock (syncRoot)
                 {
                     string columnKey = storageType == StorageType.PrimaryService ? "PrimaryTransferState" : "SecondaryTransferState";
-                    // Rows marked FailedPermanently are never retried from the regular list.
+                    // Rows marked Failed are never retried from the regular list.
                     // includePreviouslyFailed is honoured only for manual rows.
                     rows = dataRows.Where(r => r.Field<int>(columnKey) == (int)SyncStatus.ReadyForUpload || r.Field<int>(columnKey) == (int)SyncStatus.Retry);
                     rows = rows.Take(maxCount);

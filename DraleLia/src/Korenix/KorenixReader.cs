@@ -204,8 +204,8 @@ namespace DraleLia.Korenix
             try
             {
                 NetworkStream stream = clientInfo.Client.GetStream();
-                int num = stream.EndRead(result);
-                string line = clientInfo.Message + System.Text.Encoding.UTF8.GetString(clientInfo.Buffer, 0, num);
+                int bytesRead = stream.EndRead(result);
+                string line = clientInfo.Message + System.Text.Encoding.UTF8.GetString(clientInfo.Buffer, 0, bytesRead);
                 // The parser returns the unparsed remainder, which is prefixed to the next chunk
                 // so that lines split across reads stay together. A parser that handles one
                 // record per call is fed its remainder until it takes no more.
@@ -227,7 +227,7 @@ namespace DraleLia.Korenix
                 }
                 // Data was read, so a new read keeps the connection going. A zero-byte read means
                 // the peer closed, and the code falls through to reconnect.
-                if (num > 0)
+                if (bytesRead > 0)
                 {
                     stream.BeginRead(clientInfo.Buffer, 0, BufferSize, ReadCallback, clientInfo);
                     return;
