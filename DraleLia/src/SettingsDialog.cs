@@ -15,7 +15,7 @@ namespace DraleLia
         private Button buttonCancel;
         private Button buttonApply;
         private IContainer components;
-        private TabControl tabTV;
+        private TabControl tabControl;
         private TabPage tabPage2;
         private CheckBox checkBoxSecondarySms;
         private CheckBox checkBoxPrimarySms;
@@ -230,7 +230,7 @@ namespace DraleLia
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsDialog));
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonApply = new System.Windows.Forms.Button();
-            this.tabTV = new System.Windows.Forms.TabControl();
+            this.tabControl = new System.Windows.Forms.TabControl();
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.textBoxSecondaryPassword = new System.Windows.Forms.TextBox();
             this.textBoxSecondaryUsername = new System.Windows.Forms.TextBox();
@@ -276,7 +276,7 @@ namespace DraleLia
             this.tbTVAddress = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.cbTVEnabled = new System.Windows.Forms.CheckBox();
-            this.tabTV.SuspendLayout();
+            this.tabControl.SuspendLayout();
             this.tabPage2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownSecondaryPort)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownPrimaryPort)).BeginInit();
@@ -310,16 +310,16 @@ namespace DraleLia
             this.buttonApply.UseVisualStyleBackColor = true;
             this.buttonApply.Click += new System.EventHandler(this.buttonApply_Click);
             // 
-            // tabTV
+            // tabControl
             // 
-            this.tabTV.Controls.Add(this.tabPage2);
-            this.tabTV.Controls.Add(this.tabPage3);
-            this.tabTV.Controls.Add(this.tabPage1);
-            this.tabTV.Location = new System.Drawing.Point(12, 12);
-            this.tabTV.Name = "tabTV";
-            this.tabTV.SelectedIndex = 0;
-            this.tabTV.Size = new System.Drawing.Size(413, 338);
-            this.tabTV.TabIndex = 12;
+            this.tabControl.Controls.Add(this.tabPage2);
+            this.tabControl.Controls.Add(this.tabPage3);
+            this.tabControl.Controls.Add(this.tabPage1);
+            this.tabControl.Location = new System.Drawing.Point(12, 12);
+            this.tabControl.Name = "tabControl";
+            this.tabControl.SelectedIndex = 0;
+            this.tabControl.Size = new System.Drawing.Size(413, 338);
+            this.tabControl.TabIndex = 12;
             // 
             // tabPage2
             // 
@@ -802,13 +802,13 @@ namespace DraleLia
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.SystemColors.Control;
             this.ClientSize = new System.Drawing.Size(437, 391);
-            this.Controls.Add(this.tabTV);
+            this.Controls.Add(this.tabControl);
             this.Controls.Add(this.buttonApply);
             this.Controls.Add(this.buttonCancel);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "SettingsDialog";
             this.Text = "Settings";
-            this.tabTV.ResumeLayout(false);
+            this.tabControl.ResumeLayout(false);
             this.tabPage2.ResumeLayout(false);
             this.tabPage2.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownSecondaryPort)).EndInit();
