@@ -91,13 +91,23 @@ namespace Daldemex
         return 0;
       }
       var queue = new BlockingCollection<byte[]>();
-      string path = DevicePath;
+      FileStream stream;
+      try
+      {
+        // Opened for reading and writing so that a FIFO neither blocks the open nor ends at EOF;
+        // opened here and not on the pump thread, so that a write made just after the device is
+        // reported does not hold the file while the open runs.
+        stream = new FileStream(DevicePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+      }
+      catch (Exception)
+      {
+        return USBIO_ERR_NO_SUCH_DEVICE;
+      }
       var pump = new Thread(() =>
       {
         try
         {
-          // Opened for reading and writing so that a FIFO neither blocks the open nor ends at EOF.
-          using (var stream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+          using (stream)
           {
             var buffer = new byte[64];
             while (!queue.IsAddingCompleted)
