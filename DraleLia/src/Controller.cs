@@ -57,7 +57,7 @@ namespace DraleLia
         private ConcurrentDictionary<object, string> message = new ConcurrentDictionary<object, string>();
         private ConcurrentDictionary<object, List<byte>> rawMessage = new ConcurrentDictionary<object, List<byte>>();
 
-        private Dictionary<int, DateTime> antennaReadingStatus = new Dictionary<int, DateTime>();
+        private ConcurrentDictionary<int, DateTime> antennaReadingStatus = new ConcurrentDictionary<int, DateTime>();
 
         public Controller(string appDataDirectory)
         {
@@ -777,7 +777,7 @@ namespace DraleLia
             TransactionFileDAO.CreateTransaction(id, e.ChipID, DateTime.Parse(e.Time, CultureInfo.InvariantCulture), "", e.Alias, 0, false, e.TransContent,"SHO");
         }
 
-        public Dictionary<int, DateTime> AntennaReadingStatus()
+        public ConcurrentDictionary<int, DateTime> AntennaReadingStatus()
         {
             return this.antennaReadingStatus;
         }
