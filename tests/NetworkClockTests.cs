@@ -82,10 +82,6 @@ namespace DraleLia.Tests
         }
 
         /// <summary>
-        /// Clocks started by IP from the main window: Emit passes and shootings are stored, the
-        /// spool command reaches the Emit clock and a time set reaches the Sportel clock.
-        /// </summary>
-        /// <summary>
         /// Each reader stores its passes on its own thread; passes arriving on many threads at
         /// once leave one last-read time per antenna and none is lost.
         /// </summary>
@@ -93,10 +89,23 @@ namespace DraleLia.Tests
         public void PassesOnManyThreadsAtOnceKeepOneStatusPerAntenna()
         {
             const int antennas = 50000;
-            Parallel.For(0, antennas, antenna => controller.AddPass(DateTime.Now, "", "0", 0, antennaId: antenna));
-            Assert.Equal(Enumerable.Range(0, antennas), controller.AntennaReadingStatus().Keys.OrderBy(antenna => antenna));
+            try
+            {
+                Parallel.For(0, antennas, antenna => controller.AddPass(DateTime.Now, "", "0", 0, antennaId: antenna));
+                Assert.Equal(Enumerable.Range(0, antennas), controller.AntennaReadingStatus().Keys.OrderBy(antenna => antenna));
+            }
+            finally
+            {
+                controller.Stop();
+                controller.Updater.Stop();
+                controller.TransactionFileDAO.Stop();
+            }
         }
 
+        /// <summary>
+        /// Clocks started by IP from the main window: Emit passes and shootings are stored, the
+        /// spool command reaches the Emit clock and a time set reaches the Sportel clock.
+        /// </summary>
         [Fact]
         public void ClocksByIpStoreEmitPassesAndTakeSpoolAndSportelTimeSet()
         {
